@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Adds nothing to BaseDlg; its behaviour is entirely inherited.
+/// </summary>
+public class NoticeDlg : BaseDlg
+{
+   
+}

@@ -1,0 +1,9 @@
+namespace SDKs
+{
+    /// <summary>
+    /// Class with no members.
+    /// </summary>
+    public class RemoteData
+    {
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SkillDetailedConfig : BaseConfig
+{
+private int index;
+
+public List<SkillDetailedInfo> infos;
+
+internal override void ReSet(List<string> headContents, List<List<string>> data)
+{
+this.index = 0;
+if (this.infos == null)
+{
+this.infos = new List<SkillDetailedInfo>();
+}
+this.infos.Clear();
+for (int i = 0; i < data.Count; i++)
+{
+SkillDetailedInfo skillDetailedInfo = new SkillDetailedInfo();
+skillDetailedInfo.id = int.Parse(data[i][0].ToString());
+// Column 1 is dash-separated ints, so "10-20-30" gives [10, 20, 30]. Negative numbers cannot be
+// written, and an empty segment throws.
+string[] array = data[i][1].ToString().Split(new char[]
+{
+'-'
+});
+List<int> list = new List<int>();
+for (int j = 0; j < array.Length; j++)
+{
+list.Add(int.Parse(array[j].ToString()));
+}
+skillDetailedInfo.percentList = list;
+// Column 2 is dash-separated floats. Its length is not checked against percentList.
+string[] array2 = data[i][2].ToString().Split(new char[]
+{
+'-'
+});
+List<float> list2 = new List<float>();
+for (int k = 0; k < array2.Length; k++)
+{
+list2.Add(float.Parse(array2[k].ToString()));
+}
+skillDetailedInfo.skillList = list2;
+this.infos.Add(skillDetailedInfo);
+}
+}
+
+/// <summary>
+/// Returns the first entry with this id, or null.
+/// </summary>
+public SkillDetailedInfo GetInfo(int _id)
+{
+return this.infos.Find((SkillDetailedInfo item) => item.id == _id);
+}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace SoftMasking
+{
+    public interface IMaterialReplacer
+    {
+        int order { get; }
+
+        Material Replace(Material material);
+    }
+}
