@@ -13,7 +13,7 @@ namespace Net
     /// </summary>
     public class HTTP : MonoSingleton<HTTP>
     {
-        private string url = "https://stats.example/api/Statical/index";
+        [SerializeField] private string url = "https://stats.example/api/Statical/index";
         public int timeOut = 5;
         private string level = "1";
 
