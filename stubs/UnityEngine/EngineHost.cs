@@ -54,14 +54,14 @@ namespace UnityEngine
 
         public static void Step()
         {
-            while (true)
+            Action[] actions;
+            lock (posted)
             {
-                Action a;
-                lock (posted)
-                {
-                    if (posted.Count == 0) break;
-                    a = posted.Dequeue();
-                }
+                actions = posted.ToArray();
+                posted.Clear();
+            }
+            foreach (Action a in actions)
+            {
                 try { a(); }
                 catch (Exception e) { LogException(e); }
             }

@@ -10,21 +10,13 @@ namespace UnityEngine
         float m_x, m_y, m_w, m_h;
 
         public Rect(float x, float y, float width, float height) { m_x = x; m_y = y; m_w = width; m_h = height; }
-        public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
 
         public float x { get => m_x; set => m_x = value; }
         public float y { get => m_y; set => m_y = value; }
         public float width { get => m_w; set => m_w = value; }
         public float height { get => m_h; set => m_h = value; }
-        public Vector2 position => new Vector2(m_x, m_y);
         public Vector2 size => new Vector2(m_w, m_h);
-        public Vector2 center => new Vector2(m_x + m_w / 2f, m_y + m_h / 2f);
-        public float xMin => Math.Min(m_x, m_x + m_w);
-        public float yMin => Math.Min(m_y, m_y + m_h);
-        public float xMax => Math.Max(m_x, m_x + m_w);
         public float yMax => Math.Max(m_y, m_y + m_h);
-
-        public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
 
         public static bool operator ==(Rect a, Rect b) => a.Equals(b);
         public static bool operator !=(Rect a, Rect b) => !a.Equals(b);

@@ -22,11 +22,9 @@ namespace UnityEngine
             set => SetParent(value, true);
         }
 
-        public Transform root => m_parent == null ? this : m_parent.root;
         public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => m_parent == null ? 0 : m_parent.children.IndexOf(this);
 
         public void SetSiblingIndex(int index)
         {
@@ -36,7 +34,6 @@ namespace UnityEngine
             list.Insert(index < 0 ? 0 : index > list.Count ? list.Count : index, this);
         }
 
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         public IEnumerator GetEnumerator()
@@ -158,7 +155,6 @@ namespace UnityEngine
         }
 
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public void Translate(Vector3 translation) => Translate(translation, Space.Self);
 
@@ -176,15 +172,10 @@ namespace UnityEngine
             else rotation = q * rotation;
         }
 
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-
-        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        public void LookAt(Vector3 worldPosition)
         {
             Vector3 d = worldPosition - position;
-            if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, worldUp);
+            if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, Vector3.up);
         }
 
         // Unity turns a Transform into a RectTransform when a UI component or RectTransform is added.
