@@ -62,13 +62,19 @@ namespace AndroidHost
             p.isNew = true;
             p.nickname = "玩家";
             p.headAvatar = "0";
-            p.heroes.Add(0);
-            p.weapons.Add(0);
-            p.tails.Add(0);
+            // A new user owns the items that cost no coins.
             int cheapest = 0;
             foreach (ShopItem item in Shop.Items())
             {
-                if (item.type == Shop.TypeCoins && (cheapest == 0 || item.price < cheapest))
+                if (item.type != Shop.TypeCoins)
+                {
+                    continue;
+                }
+                if (item.price == 0)
+                {
+                    p.Unlocked(item.kind).Add(item.id);
+                }
+                else if (cheapest == 0 || item.price < cheapest)
                 {
                     cheapest = item.price;
                 }
