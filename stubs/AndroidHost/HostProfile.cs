@@ -39,7 +39,8 @@ namespace AndroidHost
         public int atkLevel;
         public int hpLevel;
         public int offlineLevel;
-        // Per theme: -1 locked, else the highest level the game reported a result for (0: none yet).
+        // Per theme: -1 locked, else the levels done (the game reports each level's result after
+        // the hero reached the exit; a report of the theme's next level in order counts it done).
         public List<int> themes = new List<int> { 0, -1, -1, -1 };
         public string upgradeDay = "";
         public int atkUpgradesToday;
