@@ -56,5 +56,5 @@ namespace UnityEngine
         }
     }
 
-    public sealed class AudioClip : Object { }
+    public sealed class AudioClip : Object { public float length { get; set; } }
 }
