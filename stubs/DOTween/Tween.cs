@@ -64,7 +64,15 @@ namespace DG.Tweening
             {
                 isComplete = true;
                 completedLoops++;
-                onComplete?.Invoke();
+                // As DOTween's safe mode: a failing callback is logged and the tween still ends.
+                try
+                {
+                    onComplete?.Invoke();
+                }
+                catch (Exception e)
+                {
+                    UnityEngine.EngineHost.LogException(e);
+                }
                 if (autoKill && owner == null)
                 {
                     Deactivate();
