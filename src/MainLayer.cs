@@ -1138,7 +1138,7 @@ public class MainLayer : BaseLayer
     public void NoMoney()
     {
 
-        if (AppData.instance.languageType == CommonConfig.LanguageType.CH)
+        if (AppData.instance.languageType == Enums.LanguageType.Chinese)
         {
             str = "游戏币不足!";
         }

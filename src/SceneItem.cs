@@ -227,6 +227,7 @@ public class SceneItem : MonoBehaviour
 			{
 				// Advances the level id by one when a new theme opens.
 				AppData.instance.lv_Id++;
+				this.ThisAppData.unLockScenesBool[this.index] = true;
 				MonoSingleton<ZenroTroSDK>.instance.UnlockMap(this.index);
 				MainLayer.instance.unLockSceneIng = false;
 				this.unLockEff.gameObject.SetActive(true);
