@@ -1,6 +1,5 @@
 using System;
 using JalveTia.Pool;
-using JalveTia.Utility;
 using DG.Tweening;
 using SnazzlebotTools.ENPCHealthBars;
 using System.Collections;

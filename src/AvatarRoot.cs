@@ -17,7 +17,7 @@ public class AvatarRoot : MonoBehaviour
     {
         // The player's own avatar uses the saved head image; any other type uses
         // DatasInfo.otherHead. The name text is left untouched.
-        if(peopleType ==Enums.PeopleType.myself)
+        if(peopleType ==Enums.PeopleType.My)
         {
             if (headImg != null)
             {

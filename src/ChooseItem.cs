@@ -118,7 +118,7 @@ public class ChooseItem : MonoBehaviour
         } 
         // Percentage cards show "+N%"; Skill_4 shows a bare "+N" at the smaller i_size scale.
         // Every label in textList gets the same text.
-        if (_buyITemType == Enums.BuyITemType.力量 || _buyITemType == Enums.BuyITemType.Skill_1 || _buyITemType == Enums.BuyITemType.Skill_2 || _buyITemType == Enums.BuyITemType.Skill_3 || _buyITemType == Enums.BuyITemType.Skill_4 || _buyITemType == Enums.BuyITemType.Skill_5 || _buyITemType == Enums.BuyITemType.Skill_6)
+        if (_buyITemType == Enums.BuyITemType.Skill_0 || _buyITemType == Enums.BuyITemType.Skill_1 || _buyITemType == Enums.BuyITemType.Skill_2 || _buyITemType == Enums.BuyITemType.Skill_3 || _buyITemType == Enums.BuyITemType.Skill_4 || _buyITemType == Enums.BuyITemType.Skill_5 || _buyITemType == Enums.BuyITemType.Skill_6)
         {
             for (int i = 0; i < textList.Count; i++)
             {
@@ -193,12 +193,12 @@ public class ChooseItem : MonoBehaviour
                 if (DatasInfo.instance.matchBool)
                 {
                     //匹配
-                    _adPlace = ZenroTroSDK.AdPlace.video_match;
+                    _adPlace = ZenroTroSDK.AdPlace.Racing;
                 }
                 else
                 {
                     // 单机
-                    _adPlace = ZenroTroSDK.AdPlace.video_instand;
+                    _adPlace = ZenroTroSDK.AdPlace.BreakThrough;
                 }
                 // The reward is granted inside the ad callback whatever its bool argument holds.
                 ZenroTroSDK.instance.ShowAd(AdType.VIDEO, (ZenroTroSDK.AdPlace)_adPlace, (b) => {
@@ -237,7 +237,7 @@ public class ChooseItem : MonoBehaviour
              SkillDetailedConfig skillDetailedConfig = ConfigManager.instance.skillDetailedConfig;
 
             #region 玩家属性
-            if (buyITemType == Enums.BuyITemType.力量)
+            if (buyITemType == Enums.BuyITemType.Skill_0)
             {
                 EfPool.instance.CreateItem(14, PlayerControl.instance.attackHitPoint.transform.position);
                 // Config values are whole percentages, for example 20 becomes 0.2, and they stack
@@ -386,7 +386,7 @@ public class ChooseItem : MonoBehaviour
     {
         switch ((int)buyITemType)
         {
-            case (int)Enums.BuyITemType.力量:
+            case (int)Enums.BuyITemType.Skill_0:
                 // bgId indexes bgSpriteList and bgMaskList. Skill_5, Skill_6 and Skill_7 shift it
                 // up by one, and Skill_4 is fixed at 3, so both lists need at least index+2
                 // entries.

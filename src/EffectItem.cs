@@ -1,6 +1,5 @@
 using System;
 using Enums;
-using ConfigData;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;

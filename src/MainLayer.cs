@@ -509,7 +509,7 @@ public class MainLayer : BaseLayer
 
         if (_limited)
         {
-            MonoSingleton<ZenroTroSDK>.instance.ShowToast("升级已经达到当日上限,明天再来哦！");
+            MonoSingleton<ZenroTroSDK>.instance.ShowToast("升级已经达到当日上限,明天再来哦！", 0);
             return;
         }
         MonoSingleton<ZenroTroSDK>.instance.ShowAd(AdType.VIDEO, ZenroTroSDK.AdPlace.AHO, (isSuccess) =>
@@ -768,7 +768,7 @@ public class MainLayer : BaseLayer
 
         if (_limited)
         {
-            MonoSingleton<ZenroTroSDK>.instance.ShowToast("升级已经达到当日上限,明天再来哦！");
+            MonoSingleton<ZenroTroSDK>.instance.ShowToast("升级已经达到当日上限,明天再来哦！", 0);
             return;
         }
 

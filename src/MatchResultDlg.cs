@@ -63,7 +63,7 @@ public class MatchResultDlg : BaseDlg
         doubleBtn.SetActive(true);
         // Rounded up before display and banking, so 12.2 shows as +13 and adds 13 to
         // AppData.moneyNum.
-        moneyNum = Mathf.Ceil(RunDlg.instance.topMoneyNum);
+        moneyNum = Mathf.Ceil((float)RunDlg.instance.topMoneyNum);
 
         allAime.text = RunDlg.instance.runMatch.goTime2 + "s";
         moneyText.text = "+" + (int)moneyNum;

@@ -1,5 +1,6 @@
 using Datas;
 using System.Collections;
+using Enums;
 
 using UnityEngine;
 using UnityEngine.UI;

@@ -59,7 +59,7 @@ public class ReadyDlg : BaseDlg
     {
         // Raised while the briefing shows and set back to 2 only after it closes.
         uiCamera.depth = 10;
-        if (ScenesInfo.instance.gameType == GameType.Time)
+        if (ScenesInfo.instance.gameType == GameType.time)
         {
             gameTypeId = 0;
             timeNum = ScenesInfo.instance.allTime;
@@ -80,7 +80,7 @@ public class ReadyDlg : BaseDlg
         {
             lvId = lvId % 60;
         }
-        if (AppData.instance.languageType == LanguageType.CN)
+        if (AppData.instance.languageType == LanguageType.Chinese)
         {
             lv.text = "关卡:" + lvId;
         }

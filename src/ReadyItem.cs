@@ -10,7 +10,7 @@ public class ReadyItem : MonoBehaviour
 	{
 		this.index = _index;
 		this.icon.sprite = ReadyDlg.instance.iconSprite[this.index];
-		if (AppData.instance.languageType == Enums.LanguageType.CN)
+		if (AppData.instance.languageType == Enums.LanguageType.Chinese)
 		{
 			if (this.index == 10 || this.index == 11)
 			{

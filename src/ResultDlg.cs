@@ -93,7 +93,7 @@ public class ResultDlg : BaseDlg
         // 4.
         AppData.instance.teaching++;
 
-        if (ThisAppData.languageType == LanguageType.CN)
+        if (ThisAppData.languageType == LanguageType.Chinese)
         {
             titleStr = "关卡:";
 
@@ -143,7 +143,7 @@ public class ResultDlg : BaseDlg
         if (PlayerControl.instance.gameResult)
         {
             showId = 0;
-            if (ThisAppData.languageType == LanguageType.CN)
+            if (ThisAppData.languageType == LanguageType.Chinese)
             {
                 titleStr = "成功";
             }
@@ -155,7 +155,7 @@ public class ResultDlg : BaseDlg
         else
         {
             showId = 1;
-            if (ThisAppData.languageType == LanguageType.CN)
+            if (ThisAppData.languageType == LanguageType.Chinese)
             {
                 titleStr = "失败";
             }

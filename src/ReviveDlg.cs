@@ -173,9 +173,9 @@ public class ReviveDlg : BaseDlg
             matchTime.text = "当前用时：" + RunDlg.instance.runMatch.goTime2;
         }
 
-        // Normal levels report the interstitial under Normal and match levels under BreakThrough;
-        // the revive video later uses different places.
-        ZenroTroSDK.AdPlace adPlace = !DatasInfo.instance.matchBool ? ZenroTroSDK.AdPlace.Normal : ZenroTroSDK.AdPlace.BreakThrough;
+        // Normal and match levels both report the interstitial under BreakThrough; the revive
+        // video later uses different places.
+        ZenroTroSDK.AdPlace adPlace = !DatasInfo.instance.matchBool ? ZenroTroSDK.AdPlace.BreakThrough : ZenroTroSDK.AdPlace.BreakThrough;
         MonoSingleton<ZenroTroSDK>.instance.ShowAd(AdType.INTERSTITIAL, adPlace);
     }
 
@@ -216,7 +216,7 @@ public class ReviveDlg : BaseDlg
 
             // Timed levels offer extra seconds and step levels offer extra steps; only one of the
             // two nodes is visible.
-            if (ScenesInfo.instance.gameType == GameType.GoTime)
+            if (ScenesInfo.instance.gameType == GameType.time)
             {
                 quickenBtn.SetActive(false);
 
@@ -458,7 +458,7 @@ public class ReviveDlg : BaseDlg
             {
                 if (AppData.instance.teachingBool)
                 {
-                    if (ScenesInfo.instance.gameType == GameType.GoTime)
+                    if (ScenesInfo.instance.gameType == GameType.time)
                     {
                         RunDlg.instance.runCountDown.Init(true, true);
                     }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UIs.Dlgs;
-using UIs.Layers;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,7 +15,7 @@ public class RunCountDown : MonoBehaviour
 	/// </summary>
 	public void Init(bool _goTimeBool = false, bool isRevive = false)
 	{
-		if (AppData.instance.languageType == Enums.LanguageType.CN)
+		if (AppData.instance.languageType == Enums.LanguageType.Chinese)
 		{
 			this.timeOverImg.sprite = this.timeSpriteList[0];
 		}

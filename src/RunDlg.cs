@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using CityBuilding;
 using Enums;
 using SheetConfig;
 using SDKs;
@@ -438,11 +437,11 @@ public class RunDlg : BaseDlg
         if(DatasInfo.instance.matchBool)
         {
             // Match mode and normal mode report different ad placements.
-            MonoSingleton<ZenroTroSDK>.instance.ShowAd(AdType.INTERSTITIAL, ZenroTroSDK.AdPlace.Match1);
+            MonoSingleton<ZenroTroSDK>.instance.ShowAd(AdType.INTERSTITIAL, ZenroTroSDK.AdPlace.Racing);
         }
         else
         {
-            MonoSingleton<ZenroTroSDK>.instance.ShowAd(AdType.INTERSTITIAL, ZenroTroSDK.AdPlace.Normal);
+            MonoSingleton<ZenroTroSDK>.instance.ShowAd(AdType.INTERSTITIAL, ZenroTroSDK.AdPlace.BreakThrough);
         }
         
         chooseItem.gameObject.SetActive(true);
@@ -1028,7 +1027,7 @@ public class RunDlg : BaseDlg
     {
         if (!DatasInfo.instance.matchBool)
         {
-            if (ScenesInfo.instance.gameType == Enums.GameType.Time)
+            if (ScenesInfo.instance.gameType == Enums.GameType.time)
             {
                 stepsCountDown.gameObject.SetActive(false);
                 runCountDown.gameObject.SetActive(_show);

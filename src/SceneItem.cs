@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Events;
 using LitJson;
 using UIs.Dlgs;
-using UIs.Layers;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -89,7 +89,7 @@ public class SignInItem : MonoBehaviour
         //关闭已经领取过
         ok.SetActive(false);
         //条件：在游戏中文
-        if (AppData.instance.languageType == Enums.LanguageType.chinese)
+        if (AppData.instance.languageType == Enums.LanguageType.Chinese)
         {
             //显示第几天中文
             dayText.text = _s.GetInfo(id).dayChinese;

@@ -115,7 +115,7 @@ public class SoundManager : MonoSingleton<SoundManager>
         {
             return;
         }
-        if (info.type == Enums.SoundType.Music)
+        if (info.type == Enums.SoundType.SoundMusic)
         {
             // Requesting the music that is already set does nothing. The track is not restarted,
             // and the callback is not scheduled.

@@ -50,7 +50,7 @@ public class StepsCountDown : MonoBehaviour
     public void Init(bool _goTimeBool = false, bool reviveBool = false)
     {
         //条件判断：中文
-        if (AppData.instance.languageType == Enums.LanguageType.chinese)
+        if (AppData.instance.languageType == Enums.LanguageType.Chinese)
         {
             //中文步
             str = "步";

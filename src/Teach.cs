@@ -41,7 +41,7 @@ public class Teach : MonoBehaviour
             closeBtn.SetActive(false);
             teachAnim.SetActive(true);
             //中文
-            if (AppData.instance.languageType == Enums.LanguageType.chinese)
+            if (AppData.instance.languageType == Enums.LanguageType.Chinese)
             {
                 str = "滑屏移动              靠近目标自动攻击";
             }
@@ -54,7 +54,7 @@ public class Teach : MonoBehaviour
         if (AppData.instance.teaching == 2)
         {
             //中文
-            if (AppData.instance.languageType == Enums.LanguageType.chinese)
+            if (AppData.instance.languageType == Enums.LanguageType.Chinese)
             {
                 str = "角色靠近敌人检测区域会受伤";
             }
@@ -67,7 +67,7 @@ public class Teach : MonoBehaviour
         if (AppData.instance.teaching == 3)
         {
             //中文
-            if (AppData.instance.languageType == Enums.LanguageType.chinese)
+            if (AppData.instance.languageType == Enums.LanguageType.Chinese)
             {
                 str = "击杀敌人同时，注意剩余时间";
             }

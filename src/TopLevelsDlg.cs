@@ -135,7 +135,7 @@ public class TopLevelsDlg : BaseDlg
                 }
                 else
                 {
-                    lvItmeList[i].GetComponent<LvItme>().Init();
+                    lvItmeList[i].GetComponent<LvItme>().Init(false);
                     lvItmeList[i].transform.localScale = startSiz;
                 }
             }

@@ -1,0 +1,9 @@
+namespace Net
+{
+    /// <summary>
+    /// One entry of a rank list reply; the game reads none of its fields.
+    /// </summary>
+    public class RankInfo
+    {
+    }
+}
