@@ -39,7 +39,8 @@ namespace AndroidHost
         public int atkLevel;
         public int hpLevel;
         public int offlineLevel;
-        // Per theme: -1 locked, else the highest level the game reported a result for (0: none yet).
+        // Per theme: -1 locked, else the levels done (the game reports each level's result after
+        // the hero reached the exit; a report of the theme's next level in order counts it done).
         public List<int> themes = new List<int> { 0, -1, -1, -1 };
         public string upgradeDay = "";
         public int atkUpgradesToday;
@@ -62,13 +63,19 @@ namespace AndroidHost
             p.isNew = true;
             p.nickname = "玩家";
             p.headAvatar = "0";
-            p.heroes.Add(0);
-            p.weapons.Add(0);
-            p.tails.Add(0);
+            // A new user owns the items that cost no coins.
             int cheapest = 0;
             foreach (ShopItem item in Shop.Items())
             {
-                if (item.type == Shop.TypeCoins && (cheapest == 0 || item.price < cheapest))
+                if (item.type != Shop.TypeCoins)
+                {
+                    continue;
+                }
+                if (item.price == 0)
+                {
+                    p.Unlocked(item.kind).Add(item.id);
+                }
+                else if (cheapest == 0 || item.price < cheapest)
                 {
                     cheapest = item.price;
                 }
