@@ -13,4 +13,5 @@ public class ConfigManager : MonoSingleton<ConfigManager>
     public TailConfig tailConfig;
     public WeaponConfig weaponConfig;
     public LevelInfoConfig levelInfoConfig;
+    public EnemyPropConfig enemyPropConfig;
 }

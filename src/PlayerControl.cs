@@ -574,7 +574,7 @@ public class PlayerControl : MonoBehaviour
         // return also drops the touch so a held finger must press again.
         if (moveBoolIng || !ScenesInfo.instance.isResetData)
         {
-            moveDirection = -1;
+            if (!moveBoolIng) moveDirection = -1;
             isTouched = false;
             return;
         }
@@ -603,6 +603,7 @@ public class PlayerControl : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             UIManager.instance.HideMoveTips();
+            moveDirection = -1;
             isTouched = true;
             downMousePos = (Vector2)Input.mousePosition;
         }

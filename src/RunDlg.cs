@@ -216,7 +216,7 @@ public class RunDlg : BaseDlg
                 PlayerControl.instance.uiPlayerCamera.SetActive(false);
                 preventBtnBool = false;
                 btnStartObj.SetActive(false);
-                StartGame();
+                PlayerControl.instance.gameStart = true;
                 break;
             default:
                 break;

@@ -270,4 +270,15 @@ namespace Enums
     {
         atk , hp , offLine
     }
+    /// <summary>
+    /// Indexes of the move direction lists (PlayerControl, ItemObs): Up = 0 is -X, Left = 1 is +X,
+    /// Down = 2 is +Z, Right = 3 is -Z.
+    /// </summary>
+    public enum MoveDirection
+    {
+        Up = 0,
+        Left,
+        Down,
+        Right
+    }
 }

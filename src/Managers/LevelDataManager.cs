@@ -25,5 +25,10 @@ namespace Managers
         {
             return levelDataDic[group][level - 1];
         }
+
+        public int GetCount(string group)
+        {
+            return levelDataDic[group].Count;
+        }
     }
 }

@@ -1,0 +1,60 @@
+using UnityEngine;
+
+/// <summary>
+/// 检测区域: an enemy's sight. While it is active in play, the hero within vision_range and inside
+/// the vision_angle cone around its forward (both on the ground plane) is spotted: the enemy's
+/// testPlayerBool is set and its attack starts; out of the cone, or with the sight switched off,
+/// he is let go. On the hero's own object there is no enemy above it, so it does nothing.
+/// </summary>
+public class MyEnemyVision : MonoBehaviour
+{
+    [Header("视野角度")]
+    public float vision_angle = 90;
+
+    [Header("视野距离")]
+    public float vision_range = 3;
+
+    AIEnemy aiEnemy;
+
+    private void Awake()
+    {
+        Init();
+    }
+
+    public void Init()
+    {
+        aiEnemy = GetComponentInParent<AIEnemy>();
+    }
+
+    private void Update()
+    {
+        if (aiEnemy == null || aiEnemy.dieBool)
+        {
+            return;
+        }
+        PlayerControl _player = PlayerControl.instance;
+        aiEnemy.testPlayerBool = _player.gameStart && !_player.dieBool && !_player.gameOver && !_player.stopBool
+            && InSight(_player.moveObj.transform.position);
+        if (aiEnemy.testPlayerBool)
+        {
+            aiEnemy.StartTimeAttack();
+        }
+    }
+
+    private void OnDisable()
+    {
+        if (aiEnemy != null)
+        {
+            aiEnemy.testPlayerBool = false;
+        }
+    }
+
+    bool InSight(Vector3 _target)
+    {
+        Vector3 _offset = _target - transform.position;
+        _offset.y = 0;
+        Vector3 _forward = transform.forward;
+        _forward.y = 0;
+        return _offset.magnitude <= vision_range && Vector3.Angle(_forward, _offset) <= vision_angle / 2;
+    }
+}
