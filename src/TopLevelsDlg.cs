@@ -90,11 +90,11 @@ public class TopLevelsDlg : BaseDlg
         {
             if (AppData.instance.languageType == Enums.LanguageType.English)
             {
-                _scenesName = "2.MINI OFFICE";
+                _scenesName = "3.MINI OFFICE";
             }
             else
             {
-                _scenesName = "2.迷你办公";
+                _scenesName = "3.迷你办公";
             }
         }
         if (ScenesInfo.instance.scenesId == 3)
