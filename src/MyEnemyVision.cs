@@ -1,10 +1,11 @@
+using System;
 using UnityEngine;
 
 /// <summary>
 /// 检测区域: an enemy's sight. While it is active in play, the hero within vision_range and inside
 /// the vision_angle cone around its forward (both on the ground plane) is spotted: the enemy's
 /// testPlayerBool is set and its attack starts; out of the cone, or with the sight switched off,
-/// he is let go. On the hero's own object there is no enemy above it, so it does nothing.
+/// he is let go. The hero's own one has no enemy and does nothing.
 /// </summary>
 public class MyEnemyVision : MonoBehaviour
 {
@@ -14,16 +15,15 @@ public class MyEnemyVision : MonoBehaviour
     [Header("视野距离")]
     public float vision_range = 3;
 
-    AIEnemy aiEnemy;
-
-    private void Awake()
-    {
-        Init();
-    }
+    [Header("所属的敌人")]
+    public AIEnemy aiEnemy;
 
     public void Init()
     {
-        aiEnemy = GetComponentInParent<AIEnemy>();
+        if (aiEnemy != null)
+        {
+            aiEnemy.testPlayerBool = false;
+        }
     }
 
     private void Update()
@@ -43,10 +43,7 @@ public class MyEnemyVision : MonoBehaviour
 
     private void OnDisable()
     {
-        if (aiEnemy != null)
-        {
-            aiEnemy.testPlayerBool = false;
-        }
+        Init();
     }
 
     bool InSight(Vector3 _target)
@@ -55,6 +52,7 @@ public class MyEnemyVision : MonoBehaviour
         _offset.y = 0;
         Vector3 _forward = transform.forward;
         _forward.y = 0;
-        return _offset.magnitude <= vision_range && Vector3.Angle(_forward, _offset) <= vision_angle / 2;
+        return _offset.magnitude <= vision_range
+            && Vector3.Dot(_forward.normalized, _offset.normalized) >= Math.Cos(vision_angle / 2 * Mathf.Deg2Rad);
     }
 }
