@@ -4,8 +4,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Shows and hides the dialogs (BaseDlg) and layers (BaseLayer) that lie under this object. At the
-/// start it loads the player's state, takes in the host's data and shows the main menu.
+/// Shows and hides the dialogs (BaseDlg) and layers (BaseLayer) that lie under this object (inactive
+/// until shown). At the start it loads the player's state, takes in the host's data and shows the
+/// main menu.
 /// </summary>
 public class UIManager : MonoSingleton<UIManager>
 {
@@ -33,21 +34,15 @@ public class UIManager : MonoSingleton<UIManager>
     [HideInInspector]
     public string timeStamp;
 
-    private List<BaseDlg> dlgList = new List<BaseDlg>();
-    private List<BaseLayer> layerList = new List<BaseLayer>();
-
     /// <summary>
     /// Set once the start has loaded the player's state; until then no dialog counts as loaded.
     /// </summary>
     private bool isLoad;
 
-    public override void Awake()
-    {
-        base.Awake();
-        dlgList.AddRange(GetComponentsInChildren<BaseDlg>(true));
-        layerList.AddRange(GetComponentsInChildren<BaseLayer>(true));
-    }
-
+    /// <summary>
+    /// Runs once every manager has woken. App.CheckTime waits on IsLoadDlg, so it reads the away
+    /// time from the loaded state.
+    /// </summary>
     private void Start()
     {
         AppData.LoadData();
@@ -59,7 +54,7 @@ public class UIManager : MonoSingleton<UIManager>
 
     public void ShowDlg<T>(object param = null) where T : BaseDlg
     {
-        dlgList.Find(item => item is T).OnShow(param);
+        GetComponentInChildren<T>(true).OnShow(param);
     }
 
     /// <summary>
@@ -67,22 +62,22 @@ public class UIManager : MonoSingleton<UIManager>
     /// </summary>
     public void HideDlg<T>(bool flag = true) where T : BaseDlg
     {
-        dlgList.Find(item => item is T).OnHide();
+        GetComponentInChildren<T>(true).OnHide();
     }
 
     public void ShowLayer<T>() where T : BaseLayer
     {
-        layerList.Find(item => item is T).OnShow(null);
+        GetComponentInChildren<T>(true).OnShow(null);
     }
 
     public void HideLayer<T>(bool flag = true) where T : BaseLayer
     {
-        layerList.Find(item => item is T).OnHide();
+        GetComponentInChildren<T>(true).OnHide();
     }
 
     public bool IsLoadDlg<T>() where T : BaseDlg
     {
-        return isLoad && dlgList.Exists(item => item is T);
+        return isLoad && GetComponentInChildren<T>(true) != null;
     }
 
     /// <summary>
