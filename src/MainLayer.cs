@@ -509,7 +509,7 @@ public class MainLayer : BaseLayer
 
         if (_limited)
         {
-            MonoSingleton<ZenroTroSDK>.instance.ShowToast("升级已经达到当日上限,明天再来哦！");
+            MonoSingleton<ZenroTroSDK>.instance.ShowToast("升级已经达到当日上限,明天再来哦！", 0);
             return;
         }
         MonoSingleton<ZenroTroSDK>.instance.ShowAd(AdType.VIDEO, ZenroTroSDK.AdPlace.AHO, (isSuccess) =>
@@ -768,7 +768,7 @@ public class MainLayer : BaseLayer
 
         if (_limited)
         {
-            MonoSingleton<ZenroTroSDK>.instance.ShowToast("升级已经达到当日上限,明天再来哦！");
+            MonoSingleton<ZenroTroSDK>.instance.ShowToast("升级已经达到当日上限,明天再来哦！", 0);
             return;
         }
 
@@ -1138,7 +1138,7 @@ public class MainLayer : BaseLayer
     public void NoMoney()
     {
 
-        if (AppData.instance.languageType == CommonConfig.LanguageType.CH)
+        if (AppData.instance.languageType == Enums.LanguageType.Chinese)
         {
             str = "游戏币不足!";
         }
