@@ -173,9 +173,9 @@ public class ReviveDlg : BaseDlg
             matchTime.text = "当前用时：" + RunDlg.instance.runMatch.goTime2;
         }
 
-        // Normal and match levels both report the interstitial under BreakThrough; the revive
-        // video later uses different places.
-        ZenroTroSDK.AdPlace adPlace = !DatasInfo.instance.matchBool ? ZenroTroSDK.AdPlace.BreakThrough : ZenroTroSDK.AdPlace.BreakThrough;
+        // Normal levels report the interstitial under BreakThrough and match levels under Racing,
+        // as the revive video does.
+        ZenroTroSDK.AdPlace adPlace = !DatasInfo.instance.matchBool ? ZenroTroSDK.AdPlace.BreakThrough : ZenroTroSDK.AdPlace.Racing;
         MonoSingleton<ZenroTroSDK>.instance.ShowAd(AdType.INTERSTITIAL, adPlace);
     }
 
