@@ -334,7 +334,8 @@ namespace Example
             Fill(Dialog<TipDlg>(u));
             Dialog<LoadingDlg>(u);
 
-            TopLevelsDlg top = Dialog<TopLevelsDlg>(u);
+            // The level header starts shown, so it has woken before a race's cards fade it; the menu hides it.
+            TopLevelsDlg top = Add<TopLevelsDlg>(u, "TopLevelsDlg");
             top.mAnimation = Anim(top.transform, "mAnimation");
             Fill(top);
             UIPool pool = Root("UIPool").AddComponent<UIPool>();

@@ -335,10 +335,7 @@ public class ChooseItem : MonoBehaviour
             // panel and starts the run once the camera move finishes.
             if (RunDlg.instance.firstBool == true)
             {
-                if (TopLevelsDlg.instance != null)
-                {
-                    TopLevelsDlg.instance.Alpha(0, 1.2f);
-                }
+                TopLevelsDlg.instance.Alpha(0, 1.2f);
                 RunDlg.instance.chooseItem.gameObject.SetActive(false);
 
                 RunDlg.instance.bg.SetActive(false);
