@@ -28,7 +28,7 @@ public class RunCountDown : MonoBehaviour
 		this.bgId = 0;
 		if (isRevive)
 		{
-			this.allTime1 += DatasInfo.instance.reviveTimes;
+			this.allTime1 = this.allTime2 + DatasInfo.instance.reviveTimes;
 		}
 		else
 		{

@@ -223,6 +223,8 @@ public class ScenesInfo : MonoBehaviour
         }
 
         AppData.instance.teaching++;
+        // From the sixth level a revive gives time or steps back (ReviveDlg), as MainLayer marks on its next show.
+        AppData.instance.teachingBool |= AppData.instance.teaching >= 6;
         MonoSingleton<UIManager>.instance.ShowDlg<LevelResultDlg>();
         if (PlayerControl.instance.gameResult && AppData.instance.scenesLevelOK[themeIndex] < AppData.instance.scenesLevelAll[themeIndex])
         {
