@@ -562,6 +562,13 @@ namespace Example
             SceneItemMatch match = Add<SceneItemMatch>(m, "SceneItemMatch");
             Btn(match.transform, "MatchBtn", b => match.OnClick());
             Fill(main);
+            // The buy panel holds one part per Enums.BuyBtnType, each with its text, so they show only while it does.
+            Text[] buyTexts = { main.signDay, main.adRate, main.buyNum };
+            for (int i = 0; i < buyTexts.Length; i++)
+            {
+                main.buyType[i].transform.SetParent(main.upAndBuyInfo[1].transform, false);
+                buyTexts[i].transform.SetParent(main.buyType[i].transform, false);
+            }
             // The buy button lies on the buy panel, shown only while a locked item is chosen.
             Btn(main.upAndBuyInfo[1].transform, "BuyBtn", main.OnBtnListener);
         }
