@@ -160,8 +160,10 @@ public class AppData
 
     /// <summary>
     /// Copies the host's coins, theme progress, unlocks and upgrade levels. A -1 in the host's
-    /// data means not set and keeps the value here. The host's shop lists give the number of
-    /// skins, tails and weapons; a selection that the host doesn't count as unlocked goes back to 0.
+    /// data means not set and keeps the value here, and theme progress never goes back (the last
+    /// tutorial stage is reported as the tutorial, not as a level). The host's shop lists give the
+    /// number of skins, tails and weapons; a selection that the host doesn't count as unlocked
+    /// goes back to 0.
     /// </summary>
     public void UpdateGameData()
     {
@@ -174,7 +176,7 @@ public class AppData
             int[] themes = { data.LevelData.theme0, data.LevelData.theme1, data.LevelData.theme2, data.LevelData.theme3 };
             for (int i = 0; i < themes.Length; i++)
             {
-                if (themes[i] >= 0)
+                if (themes[i] > scenesLevelOK[i])
                 {
                     scenesLevelOK[i] = themes[i];
                 }

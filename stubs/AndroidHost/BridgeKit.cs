@@ -104,7 +104,7 @@ namespace AndroidHost
         }
 
         // BreakThrough: (map 1-based, level, -1): 50 coins + 10 a level, and a red packet of
-        // level/100 yuan on every fifth level; the theme's next level in order counts as done.
+        // level/100 yuan on every fifth level; the theme's progress follows the highest level reported.
         // Racing: (levels cleared, seconds, 1 win / 0 loss): 20 coins a level cleared + 100 for a
         // win (20 for a loss), and a red packet of 0.50 yuan for a win (0.10 for a loss).
         public static void QueryResult(string place, int val1, int val2, int val3)
@@ -122,7 +122,7 @@ namespace AndroidHost
                 int level = Math.Max(0, val2);
                 coins = 50 + 10 * level;
                 cash = level > 0 && level % 5 == 0 ? level / 100m : 0m;
-                if (val1 >= 1 && val1 <= p.themes.Count && p.themes[val1 - 1] >= 0 && level == p.themes[val1 - 1] + 1)
+                if (val1 >= 1 && val1 <= p.themes.Count && p.themes[val1 - 1] >= 0 && level > p.themes[val1 - 1])
                 {
                     p.themes[val1 - 1] = level;
                 }

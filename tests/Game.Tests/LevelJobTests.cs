@@ -265,6 +265,10 @@ namespace Game.Tests
             Play("click TeachBtn");
             Assert.True(Hero.gameStart && EnemyPool.instance.aiMoveBool);
             Assert.True(Seconds() < 60);
+            // The last stage is reported to the host as the tutorial; claiming its reward keeps the progress.
+            Play("swipe up", "wait 2", "click GetBtn", "wait 2");
+            Assert.Equal(4, AppData.instance.teaching);
+            Assert.Equal(3, AppData.instance.scenesLevelOK[0]);
         }
 
         [Fact]
