@@ -64,7 +64,7 @@ else if (this.d < 0.47)
 this.longLongScreen = true;
 }
 base.StopCoroutine("CheckTime");
-base.StartCoroutine(this.CheckTime());
+base.StartCoroutine("CheckTime");
 }
 
 private void OnLoadAssetBundle(string bundleInfo)
@@ -92,7 +92,7 @@ else
 {
 // On regaining focus, the away time is measured again.
 base.StopCoroutine("CheckTime");
-base.StartCoroutine(this.CheckTime());
+base.StartCoroutine("CheckTime");
 }
 this.callback = new Action<bool>(this.OnSuccess);
 this.callback?.Invoke(false);
