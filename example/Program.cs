@@ -245,7 +245,7 @@ namespace Example
             counts = new Dictionary<string, int>
             {
                 { "soundType", 2 }, { "vibrationType", 2 }, { "upAndBuyInfo", 3 }, { "buyType", 3 }, { "heroEffectList", 3 },
-                { "btnBg1", 2 }, { "btnBg2", 2 }, { "atkHpobjList", 2 }, { "atkHpFourList", 4 }, { "objType", 3 },
+                { "btnBg1", 2 }, { "btnBg2", 2 }, { "atkHpobjList", 2 }, { "atkHpFourList", 4 },
                 { "SkinDlg.weapIconList", heroes }, { "RunDlg.spriteList", 8 }, { "bgSpriteList", 5 }, { "icon2SpriteList", 3 },
                 { "bgMaskList", 5 }, { "killSpriteList", 3 }, { "textList", 1 }, { "ChooseItem.bg", 2 }, { "ChooseItem.icon", 2 },
                 { "skillName", 2 }, { "icon2", 2 }, { "RunCountDown.spriteList", 2 }, { "StepsCountDown.spriteList", 2 },
@@ -270,8 +270,7 @@ namespace Example
                 Enums.SoundType type = id.ToString().StartsWith("BGM") ? Enums.SoundType.SoundMusic : Enums.SoundType.SoundEffect;
                 ((List<SoundInfo>)Get(sound, "soundInfos")).Add(new SoundInfo { id = id, type = type, clip = new AudioClip { name = id.ToString() } });
             }
-            App app = Root("App").AddComponent<App>();
-            Fill(app);
+            Fill(Root("App").AddComponent<App>());
             BuildPools();
             BuildLevel();
             BuildUI();
@@ -300,9 +299,7 @@ namespace Example
             Fill(ui);
             GameObject preview = Root("RewardPlayer");
             ui.rewardPlayer = preview;
-            RewardPlayer rewardPlayer = preview.AddComponent<RewardPlayer>();
-            rewardPlayer.upEff = Add<ParticleSystem>(preview.transform, "upEff");
-            Fill(rewardPlayer);
+            Fill(preview.AddComponent<RewardPlayer>());
 
             BuildMainLayer(u);
 
@@ -325,7 +322,6 @@ namespace Example
             OffLineDlg offLine = Dialog<OffLineDlg>(u);
             offLine.getBtn = Btn(offLine.transform, "GetBtn", offLine.BtnClickList);
             offLine.getBtnX = Btn(offLine.transform, "GetBtnX", offLine.BtnClickList);
-            offLine.anim = Anim(offLine.transform, "anim", "CenterOut");
             Fill(offLine);
 
             RuleDlg rule = Dialog<RuleDlg>(u);
@@ -336,7 +332,6 @@ namespace Example
 
             // The level header starts shown, so it has woken before a race's cards fade it; the menu hides it.
             TopLevelsDlg top = Add<TopLevelsDlg>(u, "TopLevelsDlg");
-            top.mAnimation = Anim(top.transform, "mAnimation");
             Fill(top);
             UIPool pool = Root("UIPool").AddComponent<UIPool>();
             foreach (string name in new[] { "LvCap", "LvItem", "LvBoss" })
@@ -468,17 +463,28 @@ namespace Example
         }
 
         /// <summary>
-        /// A shop item's three ways to get it (sign-in day, coins, ads), each panel with its own text.
+        /// The shop's items of one kind: item i keys config row i and is clicked as NAME{i}. Each has its three ways to
+        /// get it (sign-in day, coins, ads) as panels, each panel with its own text.
         /// </summary>
-        static void Panels(MonoBehaviour item)
+        static List<T> ShopItems<T>(Transform parent, string name, int count, Func<T, Action> click) where T : MonoBehaviour
         {
+            List<T> items = new List<T>();
             string[] texts = { "signDay", "buyNum", "adLockText" };
-            for (int i = 0; i < texts.Length; i++)
+            for (int i = 0; i < count; i++)
             {
-                GameObject panel = Child(item.transform, "objType" + i);
-                ((List<GameObject>)Get(item, "objType")).Add(panel);
-                Set(item, texts[i], Add<Text>(panel.transform, texts[i]));
+                T item = Add<T>(parent, name + "Item" + i);
+                Set(item, "index", i);
+                for (int j = 0; j < texts.Length; j++)
+                {
+                    GameObject panel = Child(item.transform, "objType" + j);
+                    ((List<GameObject>)Get(item, "objType")).Add(panel);
+                    Set(item, texts[j], Add<Text>(panel.transform, texts[j]));
+                }
+                Fill(item);
+                Btn(item.transform, name + i, b => click(item)());
+                items.Add(item);
             }
+            return items;
         }
 
         static T Dialog<T>(Transform parent) where T : Component
@@ -506,10 +512,8 @@ namespace Example
             {
                 Btn(m, name, main.OnBtnListener);
             }
-            main.setAnim = Anim(m, "setAnim", "SetAnimShow", "SetAnimHide");
 
             UpInfo up = main.upInfo;
-            up.upAnim = Anim(m, "upAnim", "MainGuang");
             string[][] upButtons = { new[] { "AddAtkBtn", "AtkNo" }, new[] { "AddHPBtn", "HpNo" }, new[] { "AddOffLineBtn", "OffLineNo" } };
             List<GameObject>[] upLists = { up.upAtkBtnList, up.upHpBtnList, up.upOffLineBtnList };
             for (int i = 0; i < 3; i++)
@@ -524,39 +528,14 @@ namespace Example
             info.heroBtn = Btn(m, "HeroBtn", main.OnBtnListener).gameObject.AddComponent<Image>();
             info.tailBtn = Btn(m, "EffectBtn", main.OnBtnListener).gameObject.AddComponent<Image>();
             info.weaponBtn = Btn(m, "WeaponBtn", main.OnBtnListener).gameObject.AddComponent<Image>();
-            for (int i = 0; i < heroes; i++)
-            {
-                HeroItem item = Add<HeroItem>(m, "HeroItem" + i);
-                item.index = i;
-                Panels(item);
-                Fill(item);
-                Btn(item.transform, "Hero" + i, b => item.BtnClick());
-                info.heroItemList.Add(item);
-            }
-            for (int i = 0; i < weapons; i++)
-            {
-                WeaponItem item = Add<WeaponItem>(m, "WeaponItem" + i);
-                item.index = i;
-                Panels(item);
-                Fill(item);
-                Btn(item.transform, "Weapon" + i, b => item.BtnClick());
-                info.weaponItemList.Add(item);
-            }
-            for (int i = 0; i < tails; i++)
-            {
-                EffectItem item = Add<EffectItem>(m, "EffectItem" + i);
-                item.index = i;
-                Panels(item);
-                Fill(item);
-                Btn(item.transform, "Effect" + i, b => item.BtnClick());
-                info.effectItemList.Add(item);
-            }
+            info.heroItemList.AddRange(ShopItems<HeroItem>(m, "Hero", heroes, item => item.BtnClick));
+            info.weaponItemList.AddRange(ShopItems<WeaponItem>(m, "Weapon", weapons, item => item.BtnClick));
+            info.effectItemList.AddRange(ShopItems<EffectItem>(m, "Effect", tails, item => item.BtnClick));
             for (int i = 0; i < 4; i++)
             {
                 SceneItem item = Add<SceneItem>(m, "SceneItem" + i);
                 item.index = i;
                 item.playBtn = Btn(item.transform, "Theme" + i, b => item.BtnClick()).gameObject;
-                item.lockAnim = Anim(item.transform, "lockAnim", "LockAnim2");
                 Fill(item);
                 main.sceneItemList.Add(item);
             }
@@ -846,16 +825,6 @@ namespace Example
             Sprite sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
             sprite.name = name;
             return sprite;
-        }
-
-        static Animation Anim(Transform parent, string name, params string[] clips)
-        {
-            Animation anim = Add<Animation>(parent, name);
-            foreach (string clip in clips)
-            {
-                anim.AddClip(new AnimationClip { name = clip }, clip);
-            }
-            return anim;
         }
 
         static BoxCollider Box(GameObject go, Vector3 center, Vector3 size, bool trigger)
