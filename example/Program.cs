@@ -574,6 +574,8 @@ namespace Example
             hero.aiPath.maxSpeed = 5f;
             hero.moveObj.AddComponent<Pathfinding.AIDestinationSetter>().target = exit;
             hero.rayPoint = Child(move, "RayPoint", new Vector3(0f, 0.5f, 0f)).transform;
+            hero.moveObj.tag = Enums.Obst.Player.ToString();
+            Box(hero.moveObj, new Vector3(0f, 0.5f, 0f), new Vector3(0.8f, 1f, 0.8f), false);
             GameObject attack = Child(move, "AttackHit");
             hero.attackHit = Box(attack, new Vector3(0f, 0.5f, 0f), new Vector3(0.8f, 1f, 0.8f), true);
             hero.attackHit.enabled = false;
@@ -581,6 +583,12 @@ namespace Example
             attack.AddComponent<AttackHit>().playerControl = hero;
             GameObject model = Child(move, "Model");
             hero.playerAnim = model.AddComponent<Animator>();
+            model.AddComponent<PlayerFrameEvent>();
+            hero.playerAnim.runtimeAnimatorController = new RuntimeAnimatorController
+            {
+                animationClips = Enumerable.Range((int)Enums.AnimName.atk01, 6)
+                    .Select(a => Clip(((Enums.AnimName)a).ToString(), 0.3f, (0f, "CreateItemEfPool"), (0.3f, "AttackBack"))).ToArray(),
+            };
             hero.ghostEffect = model.AddComponent<GhostEffect>();
             model.AddComponent<Ghost>();
             for (int i = 0; i < heroes; i++)
@@ -632,6 +640,7 @@ namespace Example
                 ground.groundList.Add(floor);
                 OpenDoor door = Child(floor.transform, "Door" + t, new Vector3(0f, 0f, 7.9f)).AddComponent<OpenDoor>();
                 door.anim = door.gameObject.AddComponent<Animation>();
+                door.anim.AddClip(Clip("DoorOpen", 1f, (0f, "OpenDoorSound"), (0.5f, "PlayLock_1"), (1f, "Guang")), "DoorOpen");
                 door.lock_1 = Add<ParticleSystem>(door.transform, "Lock_1");
                 ground.doorInfoList.Add(new DoorInfo { openDoorList = new List<OpenDoor> { door } });
                 ground.nowLvList.Add(Add<TMPro.TextMeshPro>(door.transform, "DoorNum"));
@@ -709,11 +718,13 @@ namespace Example
             foreach (Enums.ItemObsType type in Enum.GetValues(typeof(Enums.ItemObsType)))
             {
                 GameObject go = Child(holder, type.ToString());
-                go.tag = "ItemObs";
                 ItemObs item = go.AddComponent<ItemObs>();
                 item.itemObsType = type;
-                item.mCollider = Box(go, new Vector3(0f, 0.25f, 0f), new Vector3(0.8f, 0.5f, 0.8f), true);
                 item.moveObj = Child(go.transform, "Move").transform;
+                // The gear's box is on the part that moves; the others' on the item.
+                GameObject boxed = type == Enums.ItemObsType.ItemObs0 ? item.moveObj.gameObject : go;
+                boxed.tag = "ItemObs";
+                item.mCollider = Box(boxed, new Vector3(0f, 0.25f, 0f), new Vector3(0.8f, 0.5f, 0.8f), true);
                 item.rotateObj = Child(item.moveObj, "Rotate").transform;
                 items.itemPrefab.Add(go);
             }
@@ -747,6 +758,10 @@ namespace Example
                     grenade.tag = "Grenade";
                     Box(grenade, Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), true);
                 }
+                else if (bullet.parabola == null)
+                {
+                    Box(go, Vector3.zero, new Vector3(0.3f, 0.3f, 0.3f), true);
+                }
                 bullets.itemPrefab.Add(go);
             }
         }
@@ -762,6 +777,21 @@ namespace Example
             GameObject model = Child(enemy.rotateObj, "Model");
             enemy.aiAnim = model.AddComponent<Animator>();
             model.AddComponent<AIFrameEvent>().aiEnemy = enemy;
+            // The attack clip shoots for the ids that AIFrameEvent gives bullets and hits for the others; the
+            // throws let the grenade go, then show the next one in hand.
+            bool shooter = id <= Enums.AiEnemyId.aiEnemy2 || id >= Enums.AiEnemyId.aiEnemy4 && id <= Enums.AiEnemyId.aiEnemy7;
+            AnimationClip attack = shooter
+                ? Clip(enemy.atkAnimName.ToString(), 0.5f, (0.1f, "StartCreatBullet"), (0.3f, "CreatBullet"), (0.5f, "AttackBack"))
+                : Clip(enemy.atkAnimName.ToString(), 0.5f, (0.2f, "PlayerHit"), (0.5f, "AttackBack"));
+            enemy.aiAnim.runtimeAnimatorController = new RuntimeAnimatorController
+            {
+                animationClips = new[]
+                {
+                    attack,
+                    Clip(Enums.AnimName.AIGrenade.ToString(), 0.6f, (0.3f, "CreatGrenade"), (0.6f, "ShowGrenade")),
+                    Clip(Enums.AnimName.AIGrenade2.ToString(), 0.6f, (0.3f, "CreatGrenade2"), (0.5f, "ShowGrenade2"), (0.6f, "AttackBack")),
+                },
+            };
             enemy.myEnemyVision = Add<MyEnemyVision>(enemy.rotateObj, "Vision", false);
             enemy.myEnemyVision.aiEnemy = enemy;
             enemy.bulletPoint = enemy.bulletPoint2 = Child(enemy.rotateObj, "BulletPoint").transform;
@@ -825,6 +855,19 @@ namespace Example
             Sprite sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
             sprite.name = name;
             return sprite;
+        }
+
+        /// <summary>
+        /// A clip of that name and length whose events call the receivers named, at the times given.
+        /// </summary>
+        static AnimationClip Clip(string name, float length, params (float time, string function)[] events)
+        {
+            AnimationClip clip = new AnimationClip { name = name, length = length };
+            foreach ((float time, string function) e in events)
+            {
+                clip.AddEvent(new AnimationEvent { time = e.time, functionName = e.function });
+            }
+            return clip;
         }
 
         static BoxCollider Box(GameObject go, Vector3 center, Vector3 size, bool trigger)

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// 子弹. With a Parabola (shells) the arc moves it; otherwise it flies straight to its end point and
 /// blasts there, or as a grenade (explodeTime frames above 0) waits there until its time is up. A
-/// blast on touching the hero hurts him.
+/// blast on touching the hero hurts him: a shot's box meets his body, a grenade's his slide.
 /// </summary>
 public class AiBullet : Pooled_BehaviorUnit
 {
@@ -65,6 +65,17 @@ public class AiBullet : Pooled_BehaviorUnit
         if (parabola != null)
         {
             parabola.Init(_index, _end);
+        }
+    }
+
+    /// <summary>
+    /// A shot that meets the hero's body blasts on him.
+    /// </summary>
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.CompareTag(Enums.Obst.Player.ToString()))
+        {
+            Blast(true);
         }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's legacy Animation: Play(name) plays that clip for its length (clips come from AddClip; a name without one gets a blank clip of length 0, which ends on the next frame); no events fire.
+// Stand-in for Unity's legacy Animation: Play(name) plays that clip for its length (clips come from AddClip; a name without one gets a blank clip of length 0, which ends on the next frame), firing the clip's events as SendMessage to this object as it passes them.
 using System;
 using System.Collections.Generic;
 
@@ -71,16 +71,20 @@ namespace UnityEngine
         // A playing clip advances by the frame's scaled time from the frame after Play; at its length it stops and rewinds.
         private void Update()
         {
-            foreach (AnimationState state in States().Values)
+            foreach (AnimationState state in new List<AnimationState>(States().Values))
             {
                 if (!state.playing || state.startFrame == Time.frameCount)
                     continue;
-                state.time += Time.deltaTime * state.speed;
-                if (state.time >= state.length - 1e-5f)
+                float from = state.time;
+                state.time = Mathf.Min(state.time + Time.deltaTime * state.speed, state.length);
+                bool end = state.time >= state.length - 1e-5f;
+                if (end)
                 {
                     state.playing = false;
                     state.time = 0;
                 }
+                if (state.clip != null)
+                    state.clip.Fire(gameObject, from, end ? state.length : state.time);
             }
         }
 
@@ -115,7 +119,7 @@ namespace UnityEngine
         internal bool playing;
         internal int startFrame;
         internal float time;
-        private readonly AnimationClip clip;
+        internal readonly AnimationClip clip;
 
         internal AnimationState(string name, AnimationClip clip)
         {

@@ -138,6 +138,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void L4_AnEnemyThatKeepsTheHeroInSightShootsHimAgainUntilHeDies()
+        {
+            // With an HP upgrade the hero outlives a shot; the patrol that spots him in stage 3 keeps shooting.
+            Play(new[] { "click AddHPBtn" }.Concat(Tutorials.Take(10)).ToArray());
+            List<float> hp = new List<float>();
+            for (int i = 0; i < 60 && !Hero.dieBool; i++)
+            {
+                Play("wait 0.5");
+                hp.Add(Hero.bloodVolume);
+            }
+            Assert.True(Hero.dieBool);
+            Assert.True(hp.Where(v => v > 0f && v < Hero.maxbloodVolume).Distinct().Count() >= 3, string.Join(",", hp));
+            Assert.Contains("[sound] play bomb", printed);
+        }
+
+        [Fact]
         public void L5_TheSpikeDrainsTheHeroAndTheGearMoves()
         {
             Play(ToLevel4);
@@ -159,11 +175,11 @@ namespace Game.Tests
             Assert.False(Hero.gameStart);
             Assert.True(RunDlg.instance.chooseItem.gameObject.activeSelf);
             ChooseItem card = RunDlg.instance.chooseItemList[1];
-            Assert.Equal(Enums.BuyITemType.Skill_2, card.buyITemType);
-            Assert.Equal("+5%", card.textList[0].text);
+            Assert.Equal(Enums.BuyITemType.Skill_1, card.buyITemType);
+            Assert.Equal("+10%", card.textList[0].text);
             Play("click ChooseItem1/GetBtn1", "wait 1");
-            Assert.Equal(0.05f, Hero.DAMAGE_REDUCE, 0.001f);
-            Assert.True(Hero.otherHp > 0f);
+            // 10% more HP, rounded up.
+            Assert.Equal(2f, Hero.maxbloodVolume);
             Assert.True(Hero.gameStart);
 
             // The turn pad at (3,1) sends the slide up to the pot at (3,6).
@@ -176,6 +192,7 @@ namespace Game.Tests
             Play("ad watch");
             Assert.True(RunDlg.instance.chooseItemList[0].ok.activeSelf);
             Assert.Equal(0.15f, Hero.DAMAGE_REDUCE, 0.001f);
+            Assert.True(Hero.otherHp > 0f);
             Play("click BtnStart", "swipe left");
             Assert.True(Hero.gameResult);
         }
@@ -318,6 +335,7 @@ namespace Game.Tests
                 EngineHost.BeforeUpdate -= watch;
             }
             Assert.True(opened);
+            Assert.Contains("[sound] play OpenDoor", printed);
         }
 
         // ---- the rules the level jobs rest on ----
@@ -351,6 +369,8 @@ namespace Game.Tests
             Play(ToLevel6);
             Play("swipe up", "swipe left", "swipe down", "wait 5", "click NextBtn", "wait 4");
             Assert.Equal(Enums.GameType.time, Level.gameType);
+            // Into the corner, where the patrols spot him only after 10 s.
+            Play("swipe right", "swipe up");
             for (int i = 0; i < 70 && !Hero.dieBool; i++)
             {
                 Play("wait 1");
