@@ -135,8 +135,8 @@ public class MatchResultDlg : BaseDlg
 
             });
 
-        // Reset after the query and the time label have read it, so the next match starts counting
-        // from zero.
+        // Reset after the query and the time label have read it; the next race starts from zero
+        // through RunMatch.Init.
         RunDlg.instance.runMatch.goTime2 = 0;
     }
 

@@ -137,5 +137,13 @@ namespace Game.Tests
             Assert.Equal(coins, Coins);
             Assert.Single(AndroidHost.Host.Profile.rewards);
         }
+
+        [Fact]
+        public void ARaceAfterAFinishedOneCountsFromZero()
+        {
+            Run("click MatchBtn", "wait 6", "swipe up", "swipe down", "swipe left", "swipe up", "swipe right", "click ChooseItem0/GetBtn1", "wait 5");
+            Run("swipe up", "swipe down", "swipe left", "swipe up", "wait 5", "swipe up", "wait 3", "click CloseBtn", "click MatchBtn", "wait 6");
+            Assert.Contains("matchTime=当前用时:0", Shown("RunDlg"));
+        }
     }
 }

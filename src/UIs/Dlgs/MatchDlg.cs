@@ -91,6 +91,7 @@ namespace UIs.Dlgs
                 UIManager.instance.HideLayer<MainLayer>(false);
                 UIManager.instance.HideDlg<MatchDlg>(false);
                 UIManager.instance.ShowDlg<RunDlg>();
+                RunDlg.instance.runMatch.Init();
                 UIManager.instance.ShowDlg<LoadingDlg>();
                 
                 // The player is reset and the opponent HP is zeroed while the camera is still
