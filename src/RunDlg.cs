@@ -215,6 +215,7 @@ public class RunDlg : BaseDlg
                 PlayerControl.instance.uiPlayerCamera.SetActive(false);
                 preventBtnBool = false;
                 btnStartObj.SetActive(false);
+                nowLv.gameObject.SetActive(!DatasInfo.instance.matchBool);
                 PlayerControl.instance.gameStart = true;
                 break;
             default:

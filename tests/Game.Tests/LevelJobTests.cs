@@ -360,5 +360,13 @@ namespace Game.Tests
             Play("wait 1", "click ReviveBtn", "ad watch");
             Assert.InRange(Seconds(), left + DatasInfo.instance.reviveTimes - 1, left + DatasInfo.instance.reviveTimes);
         }
+
+        [Fact]
+        public void TheLevelLabelShowsAgainAfterALaterCardPicksStart()
+        {
+            Play(ToLevel4);
+            Play(Level4Win.Take(11).ToArray());
+            Assert.True(RunDlg.instance.nowLv.gameObject.activeSelf);
+        }
     }
 }
