@@ -188,10 +188,11 @@ public class MainLayer : BaseLayer
     }
     public override void OnShow(object obj)
     {
-        // SDK init runs only on the first show of this instance.
+        // SDK init and the host's splash hiding run only on the first show of this instance.
         if (!isShow)
         {
             MonoSingleton<ZenroTroSDK>.instance.InitSDK();
+            MonoSingleton<ZenroTroSDK>.instance.HideSplash();
         }
 
         isShow = true;

@@ -14,6 +14,7 @@ namespace AndroidHost
 
         public static void hideSplash()
         {
+            EngineHost.Print("[host] hides the splash");
         }
 
         // A video shows nothing and waits for the person's answer (Host.AnswerAd); other ads end at once.

@@ -337,5 +337,13 @@ namespace Game.Tests
             Assert.Contains("no active button named Theme1", printed);
             Assert.Contains("leveNum=59/60", Screen());
         }
+
+        [Fact]
+        public void TheSplashIsHiddenOnceWhenTheMenuFirstShows()
+        {
+            Run("click MatchBtn", "wait 6", "click StopBtn", "click GiveUpBtn", "click CloseBtn");
+            Assert.True(MainLayer.instance.gameObject.activeSelf);
+            Assert.Single(printed, "[host] hides the splash");
+        }
     }
 }
