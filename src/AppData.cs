@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using LitJson;
+using UnityEngine;
 
 /// <summary>
 /// The player's state. The field initialisers are a new player's values. SaveData writes the
@@ -139,11 +141,15 @@ public class AppData
 
     /// <summary>
     /// Starts from a new player's values and reads the save over them when there is one (a saved
-    /// file is read at once).
+    /// file is read at once). Without a save, the host tells whether the tutorial is done.
     /// </summary>
     public static void LoadData()
     {
         instance = new AppData();
+        if (!File.Exists(Path.Combine(Application.persistentDataPath, FileName)))
+        {
+            MonoSingleton<ZenroTroSDK>.instance.GetIsNewUser();
+        }
         MonoSingleton<ResourceManager>.instance.GetDataFromPersistentOrStream(FileName, (string json) =>
         {
             if (!string.IsNullOrEmpty(json))

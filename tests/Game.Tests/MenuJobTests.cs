@@ -345,5 +345,15 @@ namespace Game.Tests
             Assert.True(MainLayer.instance.gameObject.activeSelf);
             Assert.Single(printed, "[host] hides the splash");
         }
+
+        [Fact]
+        public void AKnownUserWithoutASaveSkipsTheTutorial()
+        {
+            Run("quit");
+            File.Delete(Path.Combine(dir, "AppData.json"));
+            session = new Example.Session(dir);
+            Run("click Theme0");
+            Assert.Equal("Lv:1/60", RunDlg.instance.nowLv.text);
+        }
     }
 }
