@@ -86,21 +86,24 @@ public class SkinDlg : BaseDlg
                 break;
             case "BuyBtn":
                 // BuyBack is set only when Select was given a callback, so buying does nothing for
-                // a skin shown without one.
+                // a skin shown without one. The host takes the coins and unlocks the hero, as
+                // HeroItem.ActBuy does.
                 if (BuyBack != null)
                 {
-                    if (ConfigManager.instance.SkinConfig.GetInfo(index).price <= AppData.instance.moneyNum)
+                    MonoSingleton<ZenroTroSDK>.instance.UnlockSTW(index, 2, 1, ConfigManager.instance.SkinConfig.GetInfo(index).price, "", (isSuccess) =>
                     {
-                        // The buy button is disabled before the callback so a second tap cannot
-                        // charge twice; Select enables it again.
-                        buyBtn.GetComponent<Button>().enabled = false;
-                        AppData.instance.moneyNum -= ConfigManager.instance.SkinConfig.GetInfo(index).price;
-                        BuyBack();
-                    }
-                    else
-                    {
-                        MainLayer.instance.NoMoney();
-                    }
+                        if (isSuccess)
+                        {
+                            // The buy button is disabled before the callback so a second tap cannot
+                            // charge twice; Select enables it again.
+                            buyBtn.GetComponent<Button>().enabled = false;
+                            BuyBack();
+                        }
+                        else
+                        {
+                            MainLayer.instance.NoMoney();
+                        }
+                    });
                 }
                 break;
             case "SelectBtn":

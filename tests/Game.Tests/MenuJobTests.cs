@@ -355,5 +355,14 @@ namespace Game.Tests
             Run("click Theme0");
             Assert.Equal("Lv:1/60", RunDlg.instance.nowLv.text);
         }
+
+        [Fact]
+        public void ASkinBoughtInTheSkinDialogStaysBoughtAfterASecondStart()
+        {
+            Run("click SkinBtn", "click Skin3", "click BuyBtn", "quit");
+            session = new Example.Session(dir);
+            Assert.True(AppData.instance.lockPlayerBool[3]);
+            Assert.Equal(1297, AppData.instance.moneyNum);
+        }
     }
 }
