@@ -337,5 +337,32 @@ namespace Game.Tests
             Assert.Contains("no active button named Theme1", printed);
             Assert.Contains("leveNum=59/60", Screen());
         }
+
+        [Fact]
+        public void TheSplashIsHiddenOnceWhenTheMenuFirstShows()
+        {
+            Run("click MatchBtn", "wait 6", "click StopBtn", "click GiveUpBtn", "click CloseBtn");
+            Assert.True(MainLayer.instance.gameObject.activeSelf);
+            Assert.Single(printed, "[host] hides the splash");
+        }
+
+        [Fact]
+        public void AKnownUserWithoutASaveSkipsTheTutorial()
+        {
+            Run("quit");
+            File.Delete(Path.Combine(dir, "AppData.json"));
+            session = new Example.Session(dir);
+            Run("click Theme0");
+            Assert.Equal("Lv:1/60", RunDlg.instance.nowLv.text);
+        }
+
+        [Fact]
+        public void ASkinBoughtInTheSkinDialogStaysBoughtAfterASecondStart()
+        {
+            Run("click SkinBtn", "click Skin3", "click BuyBtn", "quit");
+            session = new Example.Session(dir);
+            Assert.True(AppData.instance.lockPlayerBool[3]);
+            Assert.Equal(1297, AppData.instance.moneyNum);
+        }
     }
 }
