@@ -187,7 +187,7 @@ namespace Example
         }
 
         /// <summary>
-        /// The active layers and dialogs with the texts they show, then the labels drawn on screen.
+        /// The active layers and dialogs with the texts they show, then the labels drawn on screen, then the level's board.
         /// </summary>
         public static List<string> Screen()
         {
@@ -201,7 +201,43 @@ namespace Example
             {
                 lines.Add("[label] " + label);
             }
+            lines.AddRange(Board());
             return lines;
+        }
+
+        /// <summary>
+        /// While a level is built, its board from the live objects, a line each: cells are (x,z), up is +z.
+        /// </summary>
+        static IEnumerable<string> Board()
+        {
+            if (!ScenesInfo.instance.isResetData)
+            {
+                yield break;
+            }
+            PlayerControl hero = PlayerControl.instance;
+            yield return "[board] hero " + Cell(hero.moveObj.transform) + " hp " + (int)hero.bloodVolume + "/" + (int)hero.maxbloodVolume + "  exit " + Cell(ScenesInfo.instance.endPoint);
+            foreach (AIEnemy e in EnemyPool.instance.itemList.Where(e => e.gameObject.activeSelf && !e.dieBool))
+            {
+                yield return "[board] " + e.aiEnemyItemInfo.aiEnemyId + " " + Cell(e.transform) + (e.GetComponent<OtherItem>() != null ? "" : " facing " + Facing(e.rotateObj.forward) + " hp " + (int)e.enemyPropItem.hp);
+            }
+            foreach (ItemObs i in ItemObsPool.instance.itemList)
+            {
+                yield return "[board] " + i.itemObsType + " " + Cell(i.moveObj);
+            }
+            foreach (Obstacles o in ObstaclesPool.instance.itemList)
+            {
+                yield return "[board] " + o.obstaclesInfo.obstaclesId + " " + Cell(o.transform);
+            }
+        }
+
+        static string Cell(Transform t)
+        {
+            return "(" + Mathf.RoundToInt(t.position.x) + "," + Mathf.RoundToInt(t.position.z) + ")";
+        }
+
+        static string Facing(Vector3 f)
+        {
+            return Mathf.Abs(f.x) > Mathf.Abs(f.z) ? (f.x > 0f ? "right" : "left") : (f.z > 0f ? "up" : "down");
         }
     }
 }

@@ -360,5 +360,16 @@ namespace Game.Tests
             Play("wait 1", "click ReviveBtn", "ad watch");
             Assert.InRange(Seconds(), left + DatasInfo.instance.reviveTimes - 1, left + DatasInfo.instance.reviveTimes);
         }
+
+        [Fact]
+        public void ScreenShowsTheBoardFromTheLiveLevel()
+        {
+            Play(Tutorials.Take(10).ToArray());
+            string patrol = Example.Session.Screen().Single(l => l.StartsWith("[board] aiEnemy1 ("));
+            Play("swipe left");
+            List<string> board = Example.Session.Screen();
+            Assert.Contains("[board] hero (-3,-3) hp 1/1  exit (0,8)", board);
+            Assert.Contains(board, l => l.StartsWith("[board] aiEnemy1 (") && l != patrol);
+        }
     }
 }
