@@ -564,9 +564,6 @@ namespace Example
             info.heroBtn = Btn(m, "HeroBtn", main.OnBtnListener).gameObject.AddComponent<Image>();
             info.tailBtn = Btn(m, "EffectBtn", main.OnBtnListener).gameObject.AddComponent<Image>();
             info.weaponBtn = Btn(m, "WeaponBtn", main.OnBtnListener).gameObject.AddComponent<Image>();
-            info.heroItemList.AddRange(ShopItems<HeroItem>(m, "Hero", heroes, item => item.BtnClick));
-            info.weaponItemList.AddRange(ShopItems<WeaponItem>(m, "Weapon", weapons, item => item.BtnClick));
-            info.effectItemList.AddRange(ShopItems<EffectItem>(m, "Effect", tails, item => item.BtnClick));
             for (int i = 0; i < 4; i++)
             {
                 SceneItem item = Add<SceneItem>(m, "SceneItem" + i);
@@ -578,6 +575,10 @@ namespace Example
             SceneItemMatch match = Add<SceneItemMatch>(m, "SceneItemMatch");
             Btn(match.transform, "MatchBtn", b => match.OnClick());
             Fill(main);
+            // Each kind's items lie on its tab's panel (hero, weapon, trail), which ShowHeroEffectList shows alone.
+            info.heroItemList.AddRange(ShopItems<HeroItem>(info.heroEffectList[0].transform, "Hero", heroes, item => item.BtnClick));
+            info.weaponItemList.AddRange(ShopItems<WeaponItem>(info.heroEffectList[1].transform, "Weapon", weapons, item => item.BtnClick));
+            info.effectItemList.AddRange(ShopItems<EffectItem>(info.heroEffectList[2].transform, "Effect", tails, item => item.BtnClick));
             // The buy panel holds one part per Enums.BuyBtnType, each with its text, so they show only while it does.
             Text[] buyTexts = { main.signDay, main.adRate, main.buyNum };
             for (int i = 0; i < buyTexts.Length; i++)

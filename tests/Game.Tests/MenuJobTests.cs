@@ -337,5 +337,16 @@ namespace Game.Tests
             Assert.Contains("no active button named Theme1", printed);
             Assert.Contains("leveNum=59/60", Screen());
         }
+
+        [Fact]
+        public void EachShopTabShowsOnlyItsKindsItems()
+        {
+            string[] kinds = { "Hero", "Weapon", "Effect" };
+            foreach (string tab in kinds)
+            {
+                Run("click " + tab + "Btn");
+                Assert.Equal(new[] { tab }, Array.FindAll(kinds, k => Example.Session.FindButton(k + "1") != null));
+            }
+        }
     }
 }
