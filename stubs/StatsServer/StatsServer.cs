@@ -1,4 +1,4 @@
-// Stand-in for the game's statistics server that Net.HTTP posts level statistics to: an HTTP server on 127.0.0.1 that records each post and answers {"msgs": {"deviceID": ...}} (Net.LevelResponse).
+// Stand-in for the game's statistics server that Net.HTTP posts level statistics to: an HTTP server on 127.0.0.1 that records each post, answers {"msgs": {"deviceID": ...}} (Net.LevelResponse) and prints both on the game's loop.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
+using UnityEngine;
 
 namespace StatsServer
 {
@@ -84,7 +85,13 @@ namespace StatsServer
             {
                 posts.Add(body);
             }
-            byte[] answer = Encoding.UTF8.GetBytes(Answer(body));
+            string reply = Answer(body);
+            EngineHost.Post(() =>
+            {
+                EngineHost.Print("[stats] post " + body);
+                EngineHost.Print("[stats] reply " + reply);
+            });
+            byte[] answer = Encoding.UTF8.GetBytes(reply);
             context.Response.StatusCode = 200;
             context.Response.ContentType = "application/json";
             context.Response.ContentLength64 = answer.Length;

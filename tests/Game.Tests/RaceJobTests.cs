@@ -137,5 +137,13 @@ namespace Game.Tests
             Assert.Equal(coins, Coins);
             Assert.Single(AndroidHost.Host.Profile.rewards);
         }
+
+        [Fact]
+        public void TheStatisticsServerPrintsEachPostAndItsReply()
+        {
+            Run("wait 1");
+            string post = Assert.Single(session.StatsPosts);
+            Assert.Equal(new[] { "[stats] post " + post, "[stats] reply {\"msgs\":{\"deviceID\":\"DSFGGA334TEDF43\"}}" }, printed.Where(l => l.StartsWith("[stats]")));
+        }
     }
 }
