@@ -187,7 +187,7 @@ namespace Example
         }
 
         /// <summary>
-        /// The active layers and dialogs with the texts they show, then the labels drawn on screen.
+        /// The active layers and dialogs with the texts they show, then the labels drawn on screen, then the level's board.
         /// </summary>
         public static List<string> Screen()
         {
@@ -201,7 +201,43 @@ namespace Example
             {
                 lines.Add("[label] " + label);
             }
+            lines.AddRange(Board());
             return lines;
+        }
+
+        /// <summary>
+        /// While a level is built, its board from the live objects, a line each: cells are (x,z), up is +z.
+        /// </summary>
+        static IEnumerable<string> Board()
+        {
+            if (!ScenesInfo.instance.isResetData)
+            {
+                yield break;
+            }
+            PlayerControl hero = PlayerControl.instance;
+            yield return "[board] hero " + Cell(hero.moveObj.transform) + " hp " + (int)hero.bloodVolume + "/" + (int)hero.maxbloodVolume + "  exit " + Cell(ScenesInfo.instance.endPoint);
+            foreach (AIEnemy e in EnemyPool.instance.itemList.Where(e => e.gameObject.activeSelf && !e.dieBool))
+            {
+                yield return "[board] " + e.aiEnemyItemInfo.aiEnemyId + " " + Cell(e.transform) + (e.GetComponent<OtherItem>() != null ? "" : " facing " + Facing(e.rotateObj.forward) + " hp " + (int)e.enemyPropItem.hp);
+            }
+            foreach (ItemObs i in ItemObsPool.instance.itemList)
+            {
+                yield return "[board] " + i.itemObsType + " " + Cell(i.moveObj);
+            }
+            foreach (Obstacles o in ObstaclesPool.instance.itemList)
+            {
+                yield return "[board] " + o.obstaclesInfo.obstaclesId + " " + Cell(o.transform);
+            }
+        }
+
+        static string Cell(Transform t)
+        {
+            return "(" + Mathf.RoundToInt(t.position.x) + "," + Mathf.RoundToInt(t.position.z) + ")";
+        }
+
+        static string Facing(Vector3 f)
+        {
+            return Mathf.Abs(f.x) > Mathf.Abs(f.z) ? (f.x > 0f ? "right" : "left") : (f.z > 0f ? "up" : "down");
         }
     }
 }
@@ -528,9 +564,6 @@ namespace Example
             info.heroBtn = Btn(m, "HeroBtn", main.OnBtnListener).gameObject.AddComponent<Image>();
             info.tailBtn = Btn(m, "EffectBtn", main.OnBtnListener).gameObject.AddComponent<Image>();
             info.weaponBtn = Btn(m, "WeaponBtn", main.OnBtnListener).gameObject.AddComponent<Image>();
-            info.heroItemList.AddRange(ShopItems<HeroItem>(m, "Hero", heroes, item => item.BtnClick));
-            info.weaponItemList.AddRange(ShopItems<WeaponItem>(m, "Weapon", weapons, item => item.BtnClick));
-            info.effectItemList.AddRange(ShopItems<EffectItem>(m, "Effect", tails, item => item.BtnClick));
             for (int i = 0; i < 4; i++)
             {
                 SceneItem item = Add<SceneItem>(m, "SceneItem" + i);
@@ -542,6 +575,10 @@ namespace Example
             SceneItemMatch match = Add<SceneItemMatch>(m, "SceneItemMatch");
             Btn(match.transform, "MatchBtn", b => match.OnClick());
             Fill(main);
+            // Each kind's items lie on its tab's panel (hero, weapon, trail), which ShowHeroEffectList shows alone.
+            info.heroItemList.AddRange(ShopItems<HeroItem>(info.heroEffectList[0].transform, "Hero", heroes, item => item.BtnClick));
+            info.weaponItemList.AddRange(ShopItems<WeaponItem>(info.heroEffectList[1].transform, "Weapon", weapons, item => item.BtnClick));
+            info.effectItemList.AddRange(ShopItems<EffectItem>(info.heroEffectList[2].transform, "Effect", tails, item => item.BtnClick));
             // The buy panel holds one part per Enums.BuyBtnType, each with its text, so they show only while it does.
             Text[] buyTexts = { main.signDay, main.adRate, main.buyNum };
             for (int i = 0; i < buyTexts.Length; i++)

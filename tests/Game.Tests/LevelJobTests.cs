@@ -388,5 +388,16 @@ namespace Game.Tests
             Play(Level4Win.Take(11).ToArray());
             Assert.True(RunDlg.instance.nowLv.gameObject.activeSelf);
         }
+
+        [Fact]
+        public void ScreenShowsTheBoardFromTheLiveLevel()
+        {
+            Play(Tutorials.Take(10).ToArray());
+            string patrol = Example.Session.Screen().Single(l => l.StartsWith("[board] aiEnemy1 ("));
+            Play("swipe left");
+            List<string> board = Example.Session.Screen();
+            Assert.Contains("[board] hero (-3,-3) hp 1/1  exit (0,8)", board);
+            Assert.Contains(board, l => l.StartsWith("[board] aiEnemy1 (") && l != patrol);
+        }
     }
 }

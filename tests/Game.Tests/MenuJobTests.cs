@@ -364,5 +364,16 @@ namespace Game.Tests
             Assert.True(AppData.instance.lockPlayerBool[3]);
             Assert.Equal(1297, AppData.instance.moneyNum);
         }
+
+        [Fact]
+        public void EachShopTabShowsOnlyItsKindsItems()
+        {
+            string[] kinds = { "Hero", "Weapon", "Effect" };
+            foreach (string tab in kinds)
+            {
+                Run("click " + tab + "Btn");
+                Assert.Equal(new[] { tab }, Array.FindAll(kinds, k => Example.Session.FindButton(k + "1") != null));
+            }
+        }
     }
 }

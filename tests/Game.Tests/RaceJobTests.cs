@@ -90,6 +90,9 @@ namespace Game.Tests
             Assert.Equal("", Shown("MatchResultDlg"));
             Assert.Contains("moneyText=" + (coins + 160), Shown("MainLayer"));
             Assert.False(DatasInfo.instance.matchBool);
+            // The next race counts from 0.
+            Run("click MatchBtn", "wait 6");
+            Assert.Contains("matchTime=当前用时:0", Shown("RunDlg"));
         }
 
         [Fact]
@@ -99,6 +102,7 @@ namespace Game.Tests
             string post = Assert.Single(session.StatsPosts);
             Assert.Contains("\"rpc\":1001", post);
             Assert.Contains("\"deviceType\":\"android\",\"startLevel\":\"1\"", post);
+            Assert.Equal(new[] { "[stats] post " + post, "[stats] reply {\"msgs\":{\"deviceID\":\"DSFGGA334TEDF43\"}}" }, printed.Where(l => l.StartsWith("[stats]")));
             Assert.DoesNotContain(printed, l => l.Contains("Exception"));
         }
 
@@ -136,14 +140,6 @@ namespace Game.Tests
             Run("click CloseBtn");
             Assert.Equal(coins, Coins);
             Assert.Single(AndroidHost.Host.Profile.rewards);
-        }
-
-        [Fact]
-        public void ARaceAfterAFinishedOneCountsFromZero()
-        {
-            Run("click MatchBtn", "wait 6", "swipe up", "swipe down", "swipe left", "swipe up", "swipe right", "click ChooseItem0/GetBtn1", "wait 5");
-            Run("swipe up", "swipe down", "swipe left", "swipe up", "wait 5", "swipe up", "wait 3", "click CloseBtn", "click MatchBtn", "wait 6");
-            Assert.Contains("matchTime=当前用时:0", Shown("RunDlg"));
         }
     }
 }
