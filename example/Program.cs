@@ -342,6 +342,7 @@ namespace Example
             SkinDlg skin = Dialog<SkinDlg>(u);
             Transform s = skin.transform;
             skin.buyBtn = Btn(s, "BuyBtn", skin.BtnClickList).gameObject;
+            skin.butPricet = Add<Text>(skin.buyBtn.transform, "butPricet");
             skin.selectBtn = Btn(s, "SelectBtn", skin.BtnClickList).gameObject;
             skin.playBtn = Btn(s, "PlayBtn", skin.BtnClickList).gameObject;
             Btn(s, "ClostBtn", skin.BtnClickList);
@@ -677,7 +678,7 @@ namespace Example
                 ground.groundList.Add(floor);
                 OpenDoor door = Child(floor.transform, "Door" + t, new Vector3(0f, 0f, 7.9f)).AddComponent<OpenDoor>();
                 door.anim = door.gameObject.AddComponent<Animation>();
-                door.anim.AddClip(Clip("DoorOpen", 1f, (0f, "OpenDoorSound"), (0.5f, "PlayLock_1"), (1f, "Guang")), "DoorOpen");
+                door.anim.AddClip(Clip("DoorOpen", 1f, (0f, "PlayLock_1"), (1f, "Guang")), "DoorOpen");
                 door.lock_1 = Add<ParticleSystem>(door.transform, "Lock_1");
                 ground.doorInfoList.Add(new DoorInfo { openDoorList = new List<OpenDoor> { door } });
                 ground.nowLvList.Add(Add<TMPro.TextMeshPro>(door.transform, "DoorNum"));

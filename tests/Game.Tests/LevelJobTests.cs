@@ -335,7 +335,7 @@ namespace Game.Tests
                 EngineHost.BeforeUpdate -= watch;
             }
             Assert.True(opened);
-            Assert.Contains("[sound] play OpenDoor", printed);
+            Assert.Single(printed, "[sound] play OpenDoor");
         }
 
         // ---- the rules the level jobs rest on ----

@@ -192,6 +192,7 @@ namespace Game.Tests
             Assert.Equal(1297, AppData.instance.moneyNum);
             Assert.True(AppData.instance.lockPlayerBool[3]);
             Assert.Equal(3, AppData.instance.nowPlayerId);
+            Assert.DoesNotContain("butPricet", string.Join("\n", Screen()));
             Run("click ClostBtn");
             Assert.False(Dlg<SkinDlg>().gameObject.activeSelf);
         }

@@ -20,6 +20,7 @@ namespace Game.Tests
             EngineHost.Reset();
             EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
             new GameObject("ResourceManager").AddComponent<ResourceManager>();
+            new GameObject("ZenroTroSDK").AddComponent<ZenroTroSDK>();
             AppData.LoadData();
             Assert.Equal(1, AppData.instance.teaching);
 
