@@ -426,6 +426,9 @@ namespace Example
             run.runMatch = Add<RunMatch>(r, "RunMatch");
             Fill(run.runMatch);
             Fill(run);
+            // The boss bar's fill and number lie on the bar, so they show only while it does.
+            run.bossFillAm.transform.SetParent(run.bossBlood.transform, false);
+            run.bossBloodNolume.transform.SetParent(run.bossBlood.transform, false);
         }
 
         static void BuildLevelDialogs(Transform u)
@@ -796,7 +799,7 @@ namespace Example
                     grenade.tag = "Grenade";
                     Box(grenade, Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), true);
                 }
-                else if (bullet.parabola == null)
+                else
                 {
                     Box(go, Vector3.zero, new Vector3(0.3f, 0.3f, 0.3f), true);
                 }
@@ -808,28 +811,43 @@ namespace Example
         {
             Transform e = enemy.transform;
             enemy.enemyId = (int)id;
+            bool boss1 = id == Enums.AiEnemyId.boss1;
+            bool blows = id == Enums.AiEnemyId.boss2 || id == Enums.AiEnemyId.aiEnemy7;
             enemy.idleAnimName = Enums.AnimName.Idle;
-            enemy.atkAnimName = Enums.AnimName.AiAttack;
-            enemy.walkAnimName = Enums.AnimName.AiWalk;
+            enemy.atkAnimName = id == Enums.AiEnemyId.boss2 ? Enums.AnimName.Boss02Atk : id == Enums.AiEnemyId.aiEnemy7 ? Enums.AnimName.AIEnemy7Atk : Enums.AnimName.AiAttack;
+            enemy.atkAnimName2 = Enums.AnimName.AI17_ATK_Shooting;
+            enemy.walkAnimName = id == Enums.AiEnemyId.aiEnemy7 ? Enums.AnimName.AIEnemy7Walk : Enums.AnimName.AiWalk;
             enemy.rotateObj = Child(e, "Rotate").transform;
             GameObject model = Child(enemy.rotateObj, "Model");
             enemy.aiAnim = model.AddComponent<Animator>();
             model.AddComponent<AIFrameEvent>().aiEnemy = enemy;
-            // The attack clip shoots for the ids that AIFrameEvent gives bullets and hits for the others; the
-            // throws let the grenade go, then show the next one in hand.
-            bool shooter = id <= Enums.AiEnemyId.aiEnemy2 || id >= Enums.AiEnemyId.aiEnemy4 && id <= Enums.AiEnemyId.aiEnemy7;
-            AnimationClip attack = shooter
-                ? Clip(enemy.atkAnimName.ToString(), 0.5f, (0.1f, "StartCreatBullet"), (0.3f, "CreatBullet"), (0.5f, "AttackBack"))
-                : Clip(enemy.atkAnimName.ToString(), 0.5f, (0.2f, "PlayerHit"), (0.5f, "AttackBack"));
+            // The attack clip shoots for the ids that AIFrameEvent gives bullets, strikes blows for boss2 and
+            // aiEnemy7, and hits for the others; boss1's is its long-range attack, which launches the shells and
+            // turns back to the walk, as boss17's volley does. The throws let the grenade go, then show the next
+            // one in hand.
+            bool shooter = id <= Enums.AiEnemyId.aiEnemy2 || id >= Enums.AiEnemyId.aiEnemy4 && id <= Enums.AiEnemyId.aiEnemy6;
+            (float, string)[] shells = { (0.2f, "CreatBoss1Bullet"), (0.5f, "PlayTweener") };
+            AnimationClip attack = Clip(enemy.atkAnimName.ToString(), 0.5f, shooter ? new[] { (0.1f, "StartCreatBullet"), (0.3f, "CreatBullet"), (0.5f, "AttackBack") }
+                : blows ? new[] { (0.2f, "Atk"), (0.5f, "AttackBack") } : boss1 ? shells : new[] { (0.2f, "PlayerHit"), (0.5f, "AttackBack") });
             enemy.aiAnim.runtimeAnimatorController = new RuntimeAnimatorController
             {
                 animationClips = new[]
                 {
                     attack,
+                    Clip(Enums.AnimName.Boss1AttackFront.ToString(), 0.5f, (0.2f, "Boss1AttackFront"), (0.5f, "AttackBack")),
+                    Clip(enemy.atkAnimName2.ToString(), 0.5f, shells),
                     Clip(Enums.AnimName.AIGrenade.ToString(), 0.6f, (0.3f, "CreatGrenade"), (0.6f, "ShowGrenade")),
                     Clip(Enums.AnimName.AIGrenade2.ToString(), 0.6f, (0.3f, "CreatGrenade2"), (0.5f, "ShowGrenade2"), (0.6f, "AttackBack")),
                 },
             };
+            if (boss1 || blows)
+            {
+                enemy.boss01Fire = Add<ParticleSystem>(enemy.rotateObj, "Boss01Fire", false);
+            }
+            if (id == Enums.AiEnemyId.boss2)
+            {
+                enemy.atkFire2 = Add<ParticleSystem>(enemy.rotateObj, "AtkFire2", false);
+            }
             enemy.myEnemyVision = Add<MyEnemyVision>(enemy.rotateObj, "Vision", false);
             enemy.myEnemyVision.aiEnemy = enemy;
             enemy.bulletPoint = enemy.bulletPoint2 = Child(enemy.rotateObj, "BulletPoint").transform;

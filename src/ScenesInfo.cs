@@ -124,6 +124,11 @@ public class ScenesInfo : MonoBehaviour
             _aiEnemy.enpcHealthBar.MaxValue = (int)_aiEnemy.allHp;
             _aiEnemy.enpcHealthBar.Value = (int)_aiEnemy.allHp;
             _aiEnemy.Init(i);
+            // The kinds whose hits AIEnemy reports to the boss bar show it, full, from the start.
+            if (_data.id == Enums.AiEnemyId.boss1 || _data.id == Enums.AiEnemyId.boss2 || _data.id == Enums.AiEnemyId.aiEnemy3 || _data.id == Enums.AiEnemyId.aiEnemy7)
+            {
+                RunDlg.instance.ShowBossBlood(_aiEnemy.allHp);
+            }
         }
 
         for (int i = 0; i < levelData.items.Count; i++)

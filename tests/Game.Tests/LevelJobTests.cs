@@ -2,15 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// The level jobs (L1-L12), played from the start as a player would; then the rules they rest on.
+    /// The level jobs (L1-L13), played from the start as a player would; then the rules they rest on.
     /// The first theme's levels: 1-3 the tutorial stages, 4 the first normal level (ReadyDlg, props,
     /// chests, hazards, 90 s), 5 plays level 1's map again, 6 level 2's (10 steps), 7 level 3's (60 s).
+    /// Levels 3-6 of the second and third themes hold one of the other enemy kinds each.
     /// </summary>
     public class LevelJobTests : IDisposable
     {
@@ -111,6 +113,9 @@ namespace Game.Tests
         {
             Play(Tutorials.Take(9).ToArray());
             List<AIEnemy> enemies = EnemyPool.instance.itemList.ToList();
+            // The thrower shows the boss bar, which hides once he is down.
+            Assert.True(RunDlg.instance.bossBlood.activeSelf);
+            Assert.Equal("1", RunDlg.instance.bossBloodNolume.text);
             Play("click TeachBtn", "swipe up");
             Assert.All(enemies, e => Assert.True(e.dieBool && e.enemyPropItem.hp <= 0 && !e.gameObject.activeSelf));
             // Each was knocked along the slide to where the hero stopped.
@@ -118,6 +123,8 @@ namespace Game.Tests
             Assert.Equal(2, Level.killEnemyNum);
             Assert.Equal("2", RunDlg.instance.comboText.text);
             Assert.Contains("[sound] play DOUBLE_KILL", printed);
+            Play("wait 1");
+            Assert.False(RunDlg.instance.bossBlood.activeSelf);
         }
 
         [Fact]
@@ -336,6 +343,124 @@ namespace Game.Tests
             }
             Assert.True(opened);
             Assert.Single(printed, "[sound] play OpenDoor");
+        }
+
+        /// <summary>
+        /// As the README reaches a later level: a first start makes the host's profile, which is given the themes'
+        /// progress; without the game's save the host answers that the user is not new. Then, after an HP
+        /// upgrade, the theme's card plays its next level, and the briefing closes.
+        /// </summary>
+        void PlayThemeLevel(int theme, int level)
+        {
+            string dir = Directory.CreateTempSubdirectory().FullName;
+            new Example.Session(dir).Close();
+            string path = Path.Combine(dir, "host-profile.json");
+            JsonNode profile = JsonNode.Parse(File.ReadAllText(path));
+            profile["themes"] = new JsonArray(60, theme == 1 ? level - 1 : 60, theme == 2 ? level - 1 : -1, -1);
+            File.WriteAllText(path, profile.ToJsonString());
+            File.Delete(Path.Combine(dir, "AppData.json"));
+            session = new Example.Session(dir);
+            Play("click AddHPBtn", "click Theme" + theme, "wait 3");
+        }
+
+        static AIEnemy Enemy => EnemyPool.instance.itemList.Single();
+
+        /// <summary>
+        /// Runs the commands while watching each frame.
+        /// </summary>
+        void Watch(Action frame, params string[] commands)
+        {
+            EngineHost.BeforeUpdate += frame;
+            try
+            {
+                Play(commands);
+            }
+            finally
+            {
+                EngineHost.BeforeUpdate -= frame;
+            }
+        }
+
+        [Fact]
+        public void L13_TheBossBarFollowsBoss2sHpWhileItsBlowsHurtTheHero()
+        {
+            PlayThemeLevel(1, 4);
+            Assert.Equal(Enums.AiEnemyId.boss2, Enemy.aiEnemyItemInfo.aiEnemyId);
+            Assert.Equal("20", RunDlg.instance.bossBloodNolume.text);
+            Assert.True(RunDlg.instance.bossBlood.activeSelf);
+            // Spotted, he loses its attack, then half of it each blow.
+            Assert.Equal(100f, Hero.bloodVolume);
+            Play("wait 2");
+            Assert.Equal(90f, Hero.bloodVolume);
+            Assert.True(Enemy.atkFire2.gameObject.activeSelf);
+
+            Play("swipe up", "wait 1");
+            Assert.Equal("10", RunDlg.instance.bossBloodNolume.text);
+            Assert.Equal(0.5f, RunDlg.instance.bossFillAm.fillAmount, 0.01f);
+            // Thrown, it landed at (3,-3).
+            Play("wait 1", "swipe right", "swipe down", "wait 1");
+            Assert.False(RunDlg.instance.bossBlood.activeSelf);
+            Assert.True(Hero.gameResult);
+        }
+
+        [Fact]
+        public void L13_Boss1StrikesInFrontThenStopsTurnsAndShellsTheHeroOnAnArc()
+        {
+            PlayThemeLevel(1, 3);
+            Play("wait 2");
+            // Spotted, then struck from the front.
+            Assert.Equal(80f, Hero.bloodVolume);
+            Play("swipe left");
+            Vector3 was = Enemy.transform.position;
+            float hp = Hero.bloodVolume;
+            float top = 0f;
+            Watch(() => top = Math.Max(top, AiBulletPool.instance.itemList.Where(b => b.index == 2).Select(b => b.transform.position.y).DefaultIfEmpty().Max()), "wait 4");
+            Assert.Contains("[sound] play bomb_launch", printed);
+            Assert.Contains("[sound] play bomb", printed);
+            Assert.True(top > 2f, "top " + top);
+            Assert.True(Hero.bloodVolume < hp);
+            // Out of sight it walked on before it stopped to shell him.
+            Assert.True(Enemy.transform.position.z < was.z);
+        }
+
+        [Fact]
+        public void L13_Boss17ShellsFreeCellsThenRunsItsLegsThenWalks()
+        {
+            PlayThemeLevel(1, 5);
+            HashSet<Vector3> targets = new HashSet<Vector3>();
+            float fastest = 0f;
+            Watch(() =>
+            {
+                targets.UnionWith(AiBulletPool.instance.itemList.Where(b => b.index == 5).Select(b => b.parabola.target));
+                fastest = Math.Max(fastest, Enemy.enemyPropItem.moveSpeed);
+            }, "wait 12");
+            Assert.True(targets.Count >= 3);
+            Assert.All(targets, t => Assert.True(t.x == MathF.Round(t.x) && t.z == MathF.Round(t.z) && t.x >= -3 && t.x <= 3 && t.z >= -3 && t.z <= 7, "at " + t));
+            Assert.Contains("[sound] play bomb", printed);
+            Assert.Equal(3f, fastest);
+            Assert.Equal(1f, Enemy.enemyPropItem.moveSpeed);
+        }
+
+        [Fact]
+        public void L13_AShooterInSightShootsTheHero()
+        {
+            PlayThemeLevel(2, 3);
+            Assert.Equal(Enums.AiEnemyId.aiEnemy4, Enemy.aiEnemyItemInfo.aiEnemyId);
+            Assert.False(RunDlg.instance.bossBlood.activeSelf);
+            printed.Clear();
+            Play("wait 2");
+            Assert.Equal(4, printed.Count(l => l == "[sound] play bomb"));
+            Assert.Equal(60f, Hero.bloodVolume);
+        }
+
+        [Fact]
+        public void L13_AiEnemy7sBlowsHurtTheHeroInSight()
+        {
+            PlayThemeLevel(2, 6);
+            Assert.Equal("20", RunDlg.instance.bossBloodNolume.text);
+            Play("wait 2");
+            Assert.Equal(80f, Hero.bloodVolume);
+            Assert.DoesNotContain("[sound] play bomb", printed);
         }
 
         // ---- the rules the level jobs rest on ----
