@@ -62,6 +62,22 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// Runs the commands while watching each frame.
+        /// </summary>
+        void Watch(Action frame, params string[] commands)
+        {
+            EngineHost.BeforeUpdate += frame;
+            try
+            {
+                Play(commands);
+            }
+            finally
+            {
+                EngineHost.BeforeUpdate -= frame;
+            }
+        }
+
         static PlayerControl Hero => PlayerControl.instance;
         static Vector3 HeroAt => Hero.moveObj.transform.position;
         static ScenesInfo Level => ScenesInfo.instance;
@@ -331,16 +347,7 @@ namespace Game.Tests
             Assert.Equal("2", ground.nowLvList[0].text);
             Animation door = ground.doorInfoList[0].openDoorList[0].anim;
             bool opened = false;
-            Action watch = () => opened |= door.IsPlaying("DoorOpen");
-            EngineHost.BeforeUpdate += watch;
-            try
-            {
-                Play("swipe up");
-            }
-            finally
-            {
-                EngineHost.BeforeUpdate -= watch;
-            }
+            Watch(() => opened |= door.IsPlaying("DoorOpen"), "swipe up");
             Assert.True(opened);
             Assert.Single(printed, "[sound] play OpenDoor");
         }
@@ -364,22 +371,6 @@ namespace Game.Tests
         }
 
         static AIEnemy Enemy => EnemyPool.instance.itemList.Single();
-
-        /// <summary>
-        /// Runs the commands while watching each frame.
-        /// </summary>
-        void Watch(Action frame, params string[] commands)
-        {
-            EngineHost.BeforeUpdate += frame;
-            try
-            {
-                Play(commands);
-            }
-            finally
-            {
-                EngineHost.BeforeUpdate -= frame;
-            }
-        }
 
         [Fact]
         public void L13_TheBossBarFollowsBoss2sHpWhileItsBlowsHurtTheHero()
