@@ -326,12 +326,12 @@ public class AIEnemy : Pooled_BehaviorUnit {
             moveDirection = indexList[index];
             // For the first pick, the spawn yaw decides the direction: 0 gives +z, 90 gives +x,
             // 180 gives -z and 270 gives -x. This holds only if the yaw is one of these four
-            // values.
+            // values, and only if that way has room; else the random pick stays.
             if (_start2) {
                 if (Math.Abs(localEulerAnglesY - 180) < 0.1f) {
                     moveDirection = 3;
                 }
-                if (localEulerAnglesY == 0) {
+                if (Math.Abs(localEulerAnglesY) < 0.1f || Math.Abs(localEulerAnglesY - 360) < 0.1f) {
                     moveDirection = 2;
                 }
                 if (Math.Abs(localEulerAnglesY - 270) < 0.1f) {
@@ -339,6 +339,9 @@ public class AIEnemy : Pooled_BehaviorUnit {
                 }
                 if (Math.Abs(localEulerAnglesY - 90) < 0.1f) {
                     moveDirection = 1;
+                }
+                if (!obsList.ContainsKey(moveDirection)) {
+                    moveDirection = indexList[index];
                 }
             }else if (indexList.Count > 1) {
                 if (oldMoveDirection == 0) {

@@ -161,6 +161,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void L4_APatrolFacingTheWallAtItsFirstPickWalksAnotherWay()
+        {
+            Play(Tutorials.Take(10).ToArray());
+            // The patrol that spawned facing -x, its first pick made again against the left wall.
+            AIEnemy patrol = EnemyPool.instance.itemList.Single(e => Mathf.Abs(e.transform.localEulerAngles.y - 270f) < 0.1f);
+            patrol.transform.position = new Vector3(-3f, 0.5f, -1f);
+            patrol.Test(true, true);
+            Play("wait 1");
+            Assert.NotEqual(new Vector3(-3f, 0.5f, -1f), patrol.transform.position);
+        }
+
+        [Fact]
         public void L4_AnEnemyThatKeepsTheHeroInSightShootsHimAgainUntilHeDies()
         {
             // With an HP upgrade the hero outlives a shot; the patrol that spots him in stage 3 keeps shooting.
