@@ -449,11 +449,13 @@ public class ReviveDlg : BaseDlg
         {
 
             // Buttons are locked at once so a second tap cannot request another ad while the exit
-            // animation runs.
+            // animation runs, and the countdown stops so it cannot time out during it.
             closeBtn.enabled = false;
             reviveBtn.enabled = false;
             matchCloseBtn.enabled = false;
             matchReviveBtn.enabled = false;
+            goTimeBool = false;
+            parameters.Add("adComplete", "complete");
             Hide(() =>
             {
                 if (AppData.instance.teachingBool)
@@ -468,9 +470,6 @@ public class ReviveDlg : BaseDlg
                     }
                 }
 
-                // This runs inside the Hide callback, after the adWatch event below has already
-                // been sent, so "complete" is not included in that event.
-                parameters.Add("adComplete", "complete");
                 LoadIngAnimBack3();
                 // TestGameOver runs after the revive state is restored.
                 PlayerControl.instance.TestGameOver();

@@ -132,7 +132,15 @@ namespace Game.Tests
             // The spike right of the start kills at once.
             Run("click MatchBtn", "wait 6", "swipe up", "swipe down", "swipe right", "wait 1");
             Assert.Contains("[ad] interstitial for Racing", printed);
-            Run("click ReviveBtn", "ad watch");
+            // The ad ends a frame before the revival's countdown would run out; it stops there and play goes on.
+            Run("click ReviveBtn");
+            ReviveDlg revive = UIManager.instance.GetComponentInChildren<ReviveDlg>();
+            while (revive.matchCountDownText.text != "1")
+            {
+                Run("wait 0.0167");
+            }
+            Run("wait 0.98", "ad watch");
+            Assert.Equal("1", revive.matchCountDownText.text);
             Assert.True(PlayerControl.instance.gameStart);
 
             Run("wait 2", "swipe left", "swipe right", "wait 2", "click CloseBtn", "wait 1");
