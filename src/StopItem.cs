@@ -129,7 +129,7 @@ public class StopItem : MonoBehaviour
                 bgId = 1;
             }
             //A级
-            else if (_num > skill_B && _num <= skill_A)
+            else if (_num > skill_B && _num < skill_S)
             {
                 //显示A背景
                 bgId = 2;

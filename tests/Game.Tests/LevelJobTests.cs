@@ -236,7 +236,10 @@ namespace Game.Tests
         public void L7_PauseStopsPlayResumeGoesOnGiveUpGoesHome()
         {
             Play(ToLevel4);
-            Play("wait 4", "click StopBtn");
+            Play("wait 4");
+            // Attack cards of +10% and +30%: past grade A's 30, short of S's 50, the card shows A.
+            Hero.ATK_UP = 0.4f;
+            Play("click StopBtn");
             Assert.True(Shown<StopDlg>());
             Assert.True(Hero.stopBool);
             int left = Seconds();
@@ -244,6 +247,8 @@ namespace Game.Tests
             Assert.Equal(left, Seconds());
             StopItem shield = UIManager.instance.GetComponentsInChildren<StopItem>().Single(i => i.id == 2);
             Assert.Same(RunDlg.instance.bgSpriteList[shield.bgId], shield.bg.sprite);
+            StopItem attack = UIManager.instance.GetComponentsInChildren<StopItem>().Single(i => i.id == 0);
+            Assert.Same(RunDlg.instance.bgSpriteList[2], attack.bg.sprite);
 
             Play("click CloseBtn", "wait 2");
             Assert.False(Shown<StopDlg>());
