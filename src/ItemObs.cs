@@ -155,7 +155,7 @@ public class ItemObs : Pooled_BehaviorUnit
     /// <summary>
     /// 地刺时间控制变量
     /// </summary>
-     int diciTime=0;
+     float diciTime=0;
     #endregion
 
     float localEulerAnglesY;
@@ -228,8 +228,7 @@ public class ItemObs : Pooled_BehaviorUnit
 
             //停留的时间
             topStopTime = itemObs1.topStopTime * 60;
-            // Stop times are turned from seconds into frame counts, assuming 60 frames a second:
-            // 1.5 s gives 90 frames.
+            // Stop times are turned from seconds into sixtieths of a second: 1.5 s gives 90.
             downStopTime = itemObs1.downStopTime * 60;
 
             //上升的布尔
@@ -321,9 +320,9 @@ public class ItemObs : Pooled_BehaviorUnit
                 //上升停留的时间
                 if (diciUpStopBool)
                 {
-                    // The rest counters count frames, not seconds, so real rest time changes with
-                    // frame rate.
-                    diciTime++;
+                    // The rest counters count sixtieths of a second of game time, so rest time holds
+                    // at any frame rate.
+                    diciTime += Time.deltaTime * 60;
                     if (diciTime >= topStopTime)
                     {
                         diciTime = 0;
@@ -354,7 +353,7 @@ public class ItemObs : Pooled_BehaviorUnit
                 //下降停留的时间
                 if (diciDownStopBool)
                 {
-                    diciTime++;
+                    diciTime += Time.deltaTime * 60;
                     if (diciTime >= downStopTime)
                     {
                         diciTime = 0;
@@ -407,9 +406,9 @@ public class ItemObs : Pooled_BehaviorUnit
         yield return new WaitForSeconds(0.4f);
 
         localEulerAnglesY = transform.localEulerAngles.y;
-        // Yaw 0 is tested exactly, the others within 0.1 degree; a yaw matching none keeps the
-        // previous moveDirection.
-        if (localEulerAnglesY == 0)
+        // Each yaw is tested within 0.1 degree, 0 also just under 360; a yaw matching none keeps
+        // the previous moveDirection.
+        if (Math.Abs(localEulerAnglesY) < 0.1f || Math.Abs(localEulerAnglesY - 360) < 0.1f)
         {
             moveDirection = (int)Enums.MoveDirection.Right;
         }
