@@ -55,23 +55,24 @@ public class Obstacles : Pooled_BehaviorUnit
         // Without an Animator nothing plays.
         if (shuAnim != null)
         {
-            // Yaw is compared exactly with 0, 90, 180 and 270; any other yaw keeps the name from
-            // the previous call.
+            // Yaw is rounded to whole degrees and compared with 0, 90, 180 and 270; any other yaw
+            // keeps the name from the previous call.
+            int y = Mathf.RoundToInt(transform.localRotation.eulerAngles.y) % 360;
             if (moveDirection == (int)Enums.MoveDirection.Up)
             {
-                if (transform.localRotation.eulerAngles.y == 0)
+                if (y == 0)
                 {
                     shuAnimName = Enums.ShuAnimName.Left;
                 }
-                if (transform.localRotation.eulerAngles.y == 90)
+                if (y == 90)
                 {
                     shuAnimName = Enums.ShuAnimName.Up;
                 }
-                if (transform.localRotation.eulerAngles.y == 180)
+                if (y == 180)
                 {
                     shuAnimName = Enums.ShuAnimName.Right;
                 }
-                if (transform.localRotation.eulerAngles.y == 270)
+                if (y == 270)
                 {
                     shuAnimName = Enums.ShuAnimName.Down;
                 }
@@ -80,57 +81,57 @@ public class Obstacles : Pooled_BehaviorUnit
             }
             if (moveDirection == (int)Enums.MoveDirection.Left)
             {
-                if (transform.localRotation.eulerAngles.y == 0)
+                if (y == 0)
                 {
                     shuAnimName = Enums.ShuAnimName.Right;
                 }
-                if (transform.localRotation.eulerAngles.y == 90)
+                if (y == 90)
                 {
                     shuAnimName = Enums.ShuAnimName.Down;
                 }
-                if (transform.localRotation.eulerAngles.y == 270)
+                if (y == 270)
                 {
                     shuAnimName = Enums.ShuAnimName.Up;
                 }
-                if (transform.localRotation.eulerAngles.y == 180)
+                if (y == 180)
                 {
                     shuAnimName = Enums.ShuAnimName.Left;
                 }
             }
             if (moveDirection == (int)Enums.MoveDirection.Down)
             {
-                if (transform.localRotation.eulerAngles.y == 0)
+                if (y == 0)
                 {
                     shuAnimName = Enums.ShuAnimName.Up;
                 }
-                if (transform.localRotation.eulerAngles.y == 90)
+                if (y == 90)
                 {
                     shuAnimName = Enums.ShuAnimName.Left;
                 }
-                if (transform.localRotation.eulerAngles.y == 180)
+                if (y == 180)
                 {
-                    shuAnimName = Enums.ShuAnimName.Up;
+                    shuAnimName = Enums.ShuAnimName.Down;
                 }
-                if (transform.localRotation.eulerAngles.y == 270)
+                if (y == 270)
                 {
                     shuAnimName = Enums.ShuAnimName.Right;
                 }
             }
             if (moveDirection == (int)Enums.MoveDirection.Right)
             {
-                if (transform.localRotation.eulerAngles.y == 0)
+                if (y == 0)
                 {
                     shuAnimName = Enums.ShuAnimName.Down;
                 }
-                if (transform.localRotation.eulerAngles.y == 90)
+                if (y == 90)
                 {
                     shuAnimName = Enums.ShuAnimName.Left;
                 }
-                if (transform.localRotation.eulerAngles.y == 180)
+                if (y == 180)
                 {
                     shuAnimName = Enums.ShuAnimName.Up;
                 }
-                if (transform.localRotation.eulerAngles.y == 270)
+                if (y == 270)
                 {
                     shuAnimName = Enums.ShuAnimName.Right;
                 }
