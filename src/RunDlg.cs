@@ -280,33 +280,33 @@ public class RunDlg : BaseDlg
             {
                 randomNum = Random.Range(0, allNum);
                 // The weights act as cumulative ranges. With weights 10, 20, 30 and so on, a roll
-                // of 0 to 10 gives index 0 and 11 to 30 gives index 1. Anything past the seventh
-                // cumulative bound becomes index 7.
-                if (randomNum <= skill0)
+                // of 0 to 9 gives index 0 and 10 to 29 gives index 1. Anything from the seventh
+                // cumulative bound on becomes index 7.
+                if (randomNum < skill0)
                 {
                     index = 0;
                 }
-                else if (randomNum > skill0 && randomNum <= skill0 + skill1)
+                else if (randomNum >= skill0 && randomNum < skill0 + skill1)
                 {
                     index = 1;
                 }
-                else if (randomNum > skill0 + skill1 && randomNum <= skill0 + skill1 + skill2)
+                else if (randomNum >= skill0 + skill1 && randomNum < skill0 + skill1 + skill2)
                 {
                     index = 2;
                 }
-                else if (randomNum > skill0 + skill1 + skill2 && randomNum <= skill0 + skill1 + skill2 + skill3)
+                else if (randomNum >= skill0 + skill1 + skill2 && randomNum < skill0 + skill1 + skill2 + skill3)
                 {
                     index = 3;
                 }
-                else if (randomNum > skill0 + skill1 + skill2 + skill3 && randomNum <= skill0 + skill1 + skill2 + skill3 + skill4)
+                else if (randomNum >= skill0 + skill1 + skill2 + skill3 && randomNum < skill0 + skill1 + skill2 + skill3 + skill4)
                 {
                     index = 4;
                 }
-                else if (randomNum > skill0 + skill1 + skill2 + skill3 + skill4 && randomNum <= skill0 + skill1 + skill2 + skill3 + skill4 + skill5)
+                else if (randomNum >= skill0 + skill1 + skill2 + skill3 + skill4 && randomNum < skill0 + skill1 + skill2 + skill3 + skill4 + skill5)
                 {
                     index = 5;
                 }
-                else if (randomNum > skill0 + skill1 + skill2 + skill3 + skill4 + skill5 && randomNum <= skill0 + skill1 + skill2 + skill3 + skill4 + skill5 + skill6)
+                else if (randomNum >= skill0 + skill1 + skill2 + skill3 + skill4 + skill5 && randomNum < skill0 + skill1 + skill2 + skill3 + skill4 + skill5 + skill6)
                 {
                     index = 6;
                 }
@@ -353,31 +353,31 @@ public class RunDlg : BaseDlg
             while (randomItemList.Count < 3)
             {
                 randomNum = Random.Range(0, allNum);
-                if (randomNum <= skill0)
+                if (randomNum < skill0)
                 {
                     index = 0;
                 }
-                else if (randomNum > skill0 && randomNum <= skill0 + skill1)
+                else if (randomNum >= skill0 && randomNum < skill0 + skill1)
                 {
                     index = 1;
                 }
-                else if (randomNum > skill0 + skill1 && randomNum <= skill0 + skill1 + skill2)
+                else if (randomNum >= skill0 + skill1 && randomNum < skill0 + skill1 + skill2)
                 {
                     index = 2;
                 }
-                else if (randomNum > skill0 + skill1 + skill2 && randomNum <= skill0 + skill1 + skill2 + skill3)
+                else if (randomNum >= skill0 + skill1 + skill2 && randomNum < skill0 + skill1 + skill2 + skill3)
                 {
                     index = 3;
                 }
-                else if (randomNum > skill0 + skill1 + skill2 + skill3 && randomNum <= skill0 + skill1 + skill2 + skill3 + skill4)
+                else if (randomNum >= skill0 + skill1 + skill2 + skill3 && randomNum < skill0 + skill1 + skill2 + skill3 + skill4)
                 {
                     index = 4;
                 }
-                else if (randomNum > skill0 + skill1 + skill2 + skill3 + skill4 && randomNum <= skill0 + skill1 + skill2 + skill3 + skill4 + skill5)
+                else if (randomNum >= skill0 + skill1 + skill2 + skill3 + skill4 && randomNum < skill0 + skill1 + skill2 + skill3 + skill4 + skill5)
                 {
                     index = 5;
                 }
-                else if (randomNum > skill0 + skill1 + skill2 + skill3 + skill4 + skill5 && randomNum <= skill0 + skill1 + skill2 + skill3 + skill4 + skill5 + skill6)
+                else if (randomNum >= skill0 + skill1 + skill2 + skill3 + skill4 + skill5 && randomNum < skill0 + skill1 + skill2 + skill3 + skill4 + skill5 + skill6)
                 {
                     index = 6;
                 }
@@ -760,7 +760,7 @@ public class RunDlg : BaseDlg
         // The number label counts down from the previously shown value to the new one over the
         // same 0.5 s as the bar.
         mReduceBloodSequence = DOTween.Sequence();
-        mReduceBloodSequence.SetAutoKill(false);
+        mReduceBloodSequence.SetAutoKill(true);
         //进度条动画
         mReduceBloodSequence.Append(DOTween.To((value) =>
         {
