@@ -88,20 +88,19 @@ public class ChooseItem : MonoBehaviour
         }
         //随机数字
         randomNum = UnityEngine.Random.Range(0, allNum);
-        // Cumulative-weight pick over [0, allNum). The first band is inclusive at both ends, so
-        // tier 0 gets one extra value; with weights 50,30,15,5 draws 0..50 give index 0, 51..80
-        // give 1, 81..95 give 2, and the rest give 3.
-        if (randomNum <= skill0)
+        // Cumulative-weight pick over [0, allNum); with weights 50,30,15,5 draws 0..49 give
+        // index 0, 50..79 give 1, 80..94 give 2, and the rest give 3.
+        if (randomNum < skill0)
         {
             //白色
             index = 0;
         }
-        else if (randomNum > skill0 && randomNum <= (skill0 + skill1))
+        else if (randomNum >= skill0 && randomNum < (skill0 + skill1))
         {
             //绿色
             index = 1;
         }
-        else if (randomNum > (skill0 + skill1) && randomNum <= (skill0 + skill1 + skill2))
+        else if (randomNum >= (skill0 + skill1) && randomNum < (skill0 + skill1 + skill2))
         {
             //蓝色
             index = 2;
