@@ -509,9 +509,9 @@ public class AIEnemy : Pooled_BehaviorUnit {
             if (!dieBool && !attackBool && !moveAttackBool) {
                 if (aiAnim.GetCurrentAnimatorClipInfo(0) != null) {
                     if (aiAnim.GetCurrentAnimatorClipInfo(0).Length != 0) {
-                        if (aiAnim.GetCurrentAnimatorClipInfo(0)[0].clip.name != Enums.AnimName.AiWalk.ToString() ||
+                        if (aiAnim.GetCurrentAnimatorClipInfo(0)[0].clip.name != Enums.AnimName.AiWalk.ToString() &&
                             aiAnim.GetCurrentAnimatorClipInfo(0)[0].clip.name != Enums.AnimName.AIGrenadeWalk.ToString()
-                             || aiAnim.GetCurrentAnimatorClipInfo(0)[0].clip.name != Enums.AnimName.Run.ToString()) {
+                             && aiAnim.GetCurrentAnimatorClipInfo(0)[0].clip.name != Enums.AnimName.Run.ToString()) {
                             if (aiEnemyItemInfo.aiEnemyId != Enums.AiEnemyId.aiEnemy16) {
                                 if (!ai17AtkTime2Bool) {
                                     PlayAnim(walkAnimName, false);
@@ -1051,7 +1051,6 @@ public class AIEnemy : Pooled_BehaviorUnit {
             if ((this.transform.position - hitAndFlyEnd).magnitude <= 0.01f) {
                 hitAndFlyBool = false;
                 this.transform.position = hitAndFlyEnd;
-                flyMoveDirection = 0;
                 hitAndFlyEnd = Vector3.zero;
                 if (enemyPropItem.hp <= 0) {
                     dieBool = true;
@@ -1066,6 +1065,7 @@ public class AIEnemy : Pooled_BehaviorUnit {
                         PlayerControl.instance.obstacles.PlayHuaPanAnim(flyMoveDirection);
                     }
                 }
+                flyMoveDirection = 0;
             }
         }
     }
