@@ -1206,17 +1206,19 @@ public class PlayerControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Only weapons 0 to 4 spawn a hit effect; other ids spawn nothing.
+    /// Only weapons 0 to 4 spawn a hit effect; other ids spawn nothing. During a weapon trial the
+    /// trial weapon decides, as it does the attack animation.
     /// </summary>
     public void CreateItemEfPool()
     {
-        if (AppData.instance.weaponId == 0 || AppData.instance.weaponId == 1 || AppData.instance.weaponId == 2 ||
-            AppData.instance.weaponId == 3)
+        int weaponId = AppData.instance.tryType == Enums.TryType.Weapon ? AppData.instance.tryId : AppData.instance.weaponId;
+        if (weaponId == 0 || weaponId == 1 || weaponId == 2 ||
+            weaponId == 3)
         {
             EfPool.instance.CreateItem(1, attackHitPoint.position, attackHitPoint);
         }
 
-        if (AppData.instance.weaponId == 4)
+        if (weaponId == 4)
         {
             EfPool.instance.CreateItem(17, attackHitPoint.position, attackHitPoint);
         }
