@@ -1258,12 +1258,10 @@ public class MainLayer : BaseLayer
     {
         SkinConfig _skin = MonoSingleton<ConfigManager>.instance.SkinConfig;
         hp = _skin.GetInfo(AppData.instance.nowPlayerId).hp;
-        hp = 1;
         AppData.instance.maxbloodVolume = hp;
         WeaponConfig _weapon = MonoSingleton<ConfigManager>.instance.weaponConfig;
 
         atk = _weapon.GetInfo(AppData.instance.weaponId).atk;
-        atk = 1;
         AppData.instance.atk = atk;
         RefreshAtkHp(AppData.instance.nowPlayerId, AppData.instance.weaponId);
 

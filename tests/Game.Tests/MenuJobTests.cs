@@ -259,6 +259,9 @@ namespace Game.Tests
             Assert.False(AppData.instance.isMusicOn);
             Assert.Contains("nowAtk=11", Screen());
             Assert.DoesNotContain("[sound] play BGMMain", printed);
+            // The chosen weapon's attack goes to the hero.
+            Assert.Equal(2, AppData.instance.atk);
+            Assert.Equal(2f, PlayerControl.instance.attackNum);
         }
 
         [Fact]
@@ -364,6 +367,9 @@ namespace Game.Tests
             session = new Example.Session(dir);
             Assert.True(AppData.instance.lockPlayerBool[3]);
             Assert.Equal(1297, AppData.instance.moneyNum);
+            // The chosen hero's HP goes to the hero.
+            Assert.Equal(4, AppData.instance.maxbloodVolume);
+            Assert.Equal(4f, PlayerControl.instance.bloodVolume);
         }
 
         [Fact]
