@@ -118,8 +118,8 @@ public class LevelResultDlg : BaseDlg
 
     /// <summary>
     /// mapIndex is 1-based; it is shifted back to 0-based here. lv_Id is 1 plus the completed
-    /// levels up to and including this map, clamped to the map's total once the map is fully done.
-    /// For example, with completed counts 10 and 3, map 2 gives 1+10+3=14.
+    /// levels up to and including this map; once the map is fully done, it is the id of the map's
+    /// last level. For example, with completed counts 10 and 3, map 2 gives 1+10+3=14.
     /// </summary>
     public void OnStartBreakThroughGame(int mapIndex)
     {
@@ -132,7 +132,7 @@ public class LevelResultDlg : BaseDlg
 
         AppData.instance.lv_Id += AppData.instance.scenesLevelOK[mapIndex];
         if (AppData.instance.scenesLevelOK[mapIndex] >= AppData.instance.scenesLevelAll[mapIndex]) {
-            AppData.instance.lv_Id = AppData.instance.scenesLevelAll[mapIndex];
+            AppData.instance.lv_Id += AppData.instance.scenesLevelAll[mapIndex] - AppData.instance.scenesLevelOK[mapIndex] - 1;
         }
 
         ScenesInfo.instance.isResetData = false;

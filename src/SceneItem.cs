@@ -140,10 +140,10 @@ public class SceneItem : MonoBehaviour
 			AppData.instance.lv_Id += AppData.instance.scenesLevelAll[i];
 		}
 		AppData.instance.lv_Id += AppData.instance.scenesLevelOK[this.index];
-		// A finished theme replays at its local last level count rather than a global id.
+		// A finished theme replays its last level, by that level's global id.
 		if (AppData.instance.scenesLevelOK[this.index] >= AppData.instance.scenesLevelAll[this.index])
 		{
-			AppData.instance.lv_Id = AppData.instance.scenesLevelAll[this.index];
+			AppData.instance.lv_Id += AppData.instance.scenesLevelAll[this.index] - AppData.instance.scenesLevelOK[this.index] - 1;
 		}
 		ScenesInfo.instance.allLv = AppData.instance.scenesLevelAll[this.index];
 		MonoSingleton<SoundManager>.instance.Play(Enums.SoundId.UIBtn, false, null);

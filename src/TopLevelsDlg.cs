@@ -121,14 +121,15 @@ public class TopLevelsDlg : BaseDlg
 			}
         }
         //关卡列表
-        end = new Vector3(-(AppData.instance.lv_Id - 1) * 92, -20, 0);
+        // The row holds the theme's own levels; level ids run on across themes of 60 levels each.
+        end = new Vector3(-((AppData.instance.lv_Id - 1) % 60) * 92, -20, 0);
         // The current level is enlarged to 1.3 only after the 0.2 s slide ends.
         itemParent.DOLocalMove(end, 0.2f).OnComplete(() =>
         {
             RunDlg.instance.RefreshNowLv();
             for (int i = 0; i < lvItmeList.Count; i++)
             {
-                if (i == AppData.instance.lv_Id - 1)
+                if (i == (AppData.instance.lv_Id - 1) % 60)
                 {
                     lvItmeList[i].GetComponent<LvItme>().Init(true);
                     lvItmeList[i].transform.localScale = maxSiz;

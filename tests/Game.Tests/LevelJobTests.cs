@@ -260,6 +260,17 @@ namespace Game.Tests
             Assert.True(Shown<MainLayer>());
         }
 
+        [Theory]
+        [InlineData(4, 64)]
+        [InlineData(61, 120)]
+        public void L1_TheSecondThemesCardPlaysItsNextLevelOrItsLastOnceCleared(int level, int id)
+        {
+            PlayThemeLevel(1, level);
+            Assert.Equal(id, AppData.instance.lv_Id);
+            // The level header marks that level in the theme's own row.
+            Assert.Equal(1.3f, TopLevelsDlg.instance.lvItmeList[(id - 1) % 60].transform.localScale.x);
+        }
+
         [Fact]
         public void L9_AWinRunsToTheExitShowsTheResultAndGoesOn()
         {
