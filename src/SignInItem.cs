@@ -185,9 +185,9 @@ public class SignInItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Reward branches on the type that Init set. Type 0 doubles num when asked and closes after a
-    /// delay; types 1 to 3 play the CenterOut clip first and unlock the prize once it ends. Other
-    /// type values do nothing apart from hiding the stars.
+    /// Reward branches on the type that Init set. Type 0 doubles num when asked, grants that many
+    /// coins through the host and closes after a delay; types 1 to 3 play the CenterOut clip first
+    /// and unlock the prize once it ends. Other type values do nothing apart from hiding the stars.
     /// </summary>
     public void Reward(bool _dounle=false)
     {
@@ -202,6 +202,8 @@ public class SignInItem : MonoBehaviour
                 //2倍的钱
                 num += num;
             }
+            // The host offers the coins and credits them once the offer is received.
+            ZenroTroSDK.instance.QueryOfflineReward(num, reward => ZenroTroSDK.instance.ReceiveOfflineReward(reward.flowId));
             //动画隐藏界面协程
             StartCoroutine(OutHide());
         }

@@ -147,7 +147,7 @@ namespace AndroidHost
             }
         }
 
-        // The game computes the offline coins from its offline level; the host offers that many.
+        // The game names the coins (offline earnings from its offline level, a sign-in day's coins); the host offers that many.
         public static void QueryOfflineReward(int coin)
         {
             HostReward reward = Host.Profile.AddReward("Offline", Math.Max(0, coin), 0m);

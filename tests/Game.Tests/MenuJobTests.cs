@@ -373,6 +373,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASignInCoinDayPaysItsCoinsThroughTheHost()
+        {
+            // No button opens the game's own sign-in dialog (SignInBtn opens the host's), so its day is claimed directly.
+            SignInDlg dlg = Dlg<SignInDlg>();
+            dlg.gameObject.SetActive(true);
+            SignInItem day = dlg.signInItem.AddComponent<SignInItem>();
+            Example.Scene.Fill(day);
+            day.Init(0, ConfigManager.instance.SignInConfig);
+            day.Reward(true);
+            Run("wait 2");
+            Assert.Equal(1300 + 200, Host.Profile.gameCoin);
+            Assert.Contains("moneyText=1500", Screen());
+            Assert.False(dlg.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void EachShopTabShowsOnlyItsKindsItems()
         {
             string[] kinds = { "Hero", "Weapon", "Effect" };
