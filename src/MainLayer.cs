@@ -889,7 +889,7 @@ public class MainLayer : BaseLayer
                 upInfo.nowAtk.transform.DOScale(natural, 0.1f);
             });
             mAtkSequence = DOTween.Sequence();
-            mAtkSequence.SetAutoKill(false);
+            mAtkSequence.SetAutoKill(true);
             // Counts from the previous value up to the new one over 0.15 s, flooring so only whole
             // numbers show.
             mAtkSequence.Append(DOTween.To(
@@ -911,7 +911,7 @@ public class MainLayer : BaseLayer
                 upInfo.nowHp.transform.DOScale(natural, 0.1f);
             });
             mHpSequence = DOTween.Sequence();
-            mHpSequence.SetAutoKill(false);
+            mHpSequence.SetAutoKill(true);
             mHpSequence.Append(DOTween.To(
                 value =>
                 {
@@ -930,7 +930,7 @@ public class MainLayer : BaseLayer
                 upInfo.nowOffLine.transform.DOScale(natural, 0.1f);
             });
             mOffLineSequence = DOTween.Sequence();
-            mOffLineSequence.SetAutoKill(false);
+            mOffLineSequence.SetAutoKill(true);
             mOffLineSequence.Append(DOTween.To(
                 value =>
                 {

@@ -101,11 +101,11 @@ public class TopLevelsDlg : BaseDlg
         {
             if (AppData.instance.languageType == Enums.LanguageType.English)
             {
-                _scenesName = "2.WILD DESERT";
+                _scenesName = "4.WILD DESERT";
             }
             else
             {
-                _scenesName = "2.荒野沙漠";
+                _scenesName = "4.荒野沙漠";
             }
         }
         nowLv.text = _scenesName;

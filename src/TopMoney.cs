@@ -45,11 +45,11 @@ public class TopMoney : MonoBehaviour
     public void RefreshMoney()
     {
         // Gaps of half a coin or less are written directly; larger gaps count up over 0.4 s. Each
-        // call builds a new sequence with auto-kill off and does not stop the previous one.
+        // call builds a new sequence, killed once it completes, and does not stop the previous one.
         if (Math.Abs(_moneyNum - AppData.instance.moneyNum) > 0.5)
         {
             mMoneySequence = DOTween.Sequence();
-            mMoneySequence.SetAutoKill(false);
+            mMoneySequence.SetAutoKill(true);
             mMoneySequence.Append(DOTween.To(value =>
             {
                 double dvalue = Math.Floor(value);
