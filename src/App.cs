@@ -81,12 +81,12 @@ private void OnSuccess(bool isSuccess)
 
 private void OnApplicationFocus(bool focus)
 {
-// On losing focus, the save runs before beginSwitchTime is stamped. On quit, the stamp comes first
-// so it is saved.
+// On losing focus, as on quit, beginSwitchTime is stamped before the save, so an app closed from
+// the background without a quit still has the time it left.
 if (!focus)
 {
-AppData.instance.SaveData();
 AppData.instance.beginSwitchTime = DateTime.Now.ToString(CultureInfo.InvariantCulture);
+AppData.instance.SaveData();
 }
 else
 {

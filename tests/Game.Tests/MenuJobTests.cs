@@ -262,6 +262,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void M14_AnAppClosedFromTheBackgroundSavedTheTimeItLeft()
+        {
+            AwayFor(40);
+            Run("focus off");
+            LitJson.JsonData saved = LitJson.JsonMapper.ToObject(File.ReadAllText(Path.Combine(dir, "AppData.json")));
+            Assert.Equal(AppData.instance.beginSwitchTime, (string)saved["beginSwitchTime"]);
+        }
+
+        [Fact]
         public void S1_SoundsPlayByIdOnlyWhileOn()
         {
             Assert.Contains("[sound] play BGMMain", printed);
