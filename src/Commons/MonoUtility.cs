@@ -9,7 +9,8 @@ namespace Commons
     {
         /// <summary>
         /// Tracks pending delayed calls so that CancelInvoke and IsInvoking can find them. Entries
-        /// are removed once their coroutine finishes.
+        /// are removed once their coroutine finishes, or once their behaviour is destroyed or
+        /// inactive, which stops the coroutine.
         /// </summary>
         private static readonly List<InvokeInfo> sInfos = new List<InvokeInfo>();
 
@@ -18,6 +19,7 @@ namespace Commons
         /// </summary>
         public static void Invoke(this MonoBehaviour behaviour, Action action, float time, int repeat = 1)
         {
+            sInfos.RemoveAll((item) => item.behaviour == null || !item.behaviour.gameObject.activeInHierarchy);
             var info = new InvokeInfo() { behaviour = behaviour, action = action };
             sInfos.Add(info);
             info.coroutine = behaviour.StartCoroutine(DelayInvoke(info, action, time, repeat));
@@ -41,6 +43,7 @@ namespace Commons
 
         public static bool IsInvoking(this MonoBehaviour behaviour, Action action)
         {
+            sInfos.RemoveAll((item) => item.behaviour == null || !item.behaviour.gameObject.activeInHierarchy);
             return sInfos.Find((item) => item.behaviour == behaviour && item.action == action) != null;
         }
 

@@ -114,11 +114,11 @@ namespace Events
                 eventDic.Add(eventName, new List<Delegate>());
             }
 
-            // The index is captured now but used after the delay. The list must keep the same
-            // order until then.
-            int eventIndex = eventDic[eventName].FindIndex(item => (item != null && item.GetType() == callback.GetType()));
+            // The index is looked up when the removal runs, as an earlier removal may have
+            // pruned the list since.
             this.WaitFrame(() =>
             {
+                int eventIndex = eventDic[eventName].FindIndex(item => (item != null && item.GetType() == callback.GetType()));
                 if (eventIndex != -1)
                 {
                     eventDic[eventName][eventIndex] =
@@ -138,9 +138,9 @@ namespace Events
                 eventDic.Add(eventName, new List<Delegate>());
             }
 
-            int eventIndex = eventDic[eventName].FindIndex(item => (item != null && item.GetType() == callback.GetType()));
             this.WaitFrame(() =>
             {
+                int eventIndex = eventDic[eventName].FindIndex(item => (item != null && item.GetType() == callback.GetType()));
                 if (eventIndex != -1)
                 {
                     eventDic[eventName][eventIndex] =
@@ -158,9 +158,9 @@ namespace Events
                 eventDic.Add(eventName, new List<Delegate>());
             }
 
-            int eventIndex = eventDic[eventName].FindIndex(item => (item != null && item.GetType() == callback.GetType()));
             this.WaitFrame(() =>
             {
+                int eventIndex = eventDic[eventName].FindIndex(item => (item != null && item.GetType() == callback.GetType()));
                 if (eventIndex != -1)
                 {
                     eventDic[eventName][eventIndex] =
@@ -178,9 +178,9 @@ namespace Events
                 eventDic.Add(eventName, new List<Delegate>());
             }
 
-            int eventIndex = eventDic[eventName].FindIndex(item => (item != null && item.GetType() == callback.GetType()));
             this.WaitFrame(() =>
             {
+                int eventIndex = eventDic[eventName].FindIndex(item => (item != null && item.GetType() == callback.GetType()));
                 if (eventIndex != -1)
                 {
                     eventDic[eventName][eventIndex] =
@@ -205,7 +205,8 @@ namespace Events
                 return;
             }
 
-            foreach (Delegate d in eventDic[eventName])
+            // A copy is enumerated, so a listener may add listeners to this event.
+            foreach (Delegate d in eventDic[eventName].ToArray())
             {
                 var tempMethodInfo = d.GetMethodInfo();
                 var isRight = false;
@@ -220,10 +221,10 @@ namespace Events
                 else
                 {
                     // Typed callbacks are invoked only when each parameter type exactly equals the
-                    // runtime type of the argument at the same position. A derived type does not
-                    // count as a match.
+                    // runtime type of the argument at the same position. A derived type, a null or
+                    // a missing argument does not count as a match.
                     isRight =
-                        !tempParmInfo.Where((t, i) => t.ParameterType != args[i].GetType()).Any();
+                        !tempParmInfo.Where((t, i) => i >= args.Length || t.ParameterType != args[i]?.GetType()).Any();
                     if (isRight)
                     {
                         if ((tempParmInfo.Length > 0))
