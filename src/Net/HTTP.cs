@@ -92,14 +92,14 @@ namespace Net
             
             LevelRequest levelRequest = new LevelRequest
             {
-                deviceId = "DSFGGA334TEDF43",
+                deviceId = SystemInfo.deviceUniqueIdentifier,
                 startLevel = "-1",
                 finishLevel = "-1",
                 failLevel = "-1",
                 timeStamp = ((long)Math.Round((DateTime.Now - startTime).TotalMilliseconds, MidpointRounding.AwayFromZero)).ToString()
             };
-            // Overrides the "ios" default set in LevelRequest.
-            levelRequest.deviceType = "android";
+            // Keeps the "ios" default set in LevelRequest on iOS; any other device reports as android.
+            levelRequest.deviceType = Application.platform == RuntimePlatform.IPhonePlayer ? "ios" : "android";
             // Reports the start level only, and the finish and fail levels stay "-1".
             levelRequest.startLevel = level;
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Application and SystemLanguage: data paths and language from EngineHost; Quit sets EngineHost.QuitRequested.
+// Stand-in for Unity's Application, RuntimePlatform and SystemLanguage: data paths and language from EngineHost; the platform is Android, as the host is; Quit sets EngineHost.QuitRequested.
 using System.Globalization;
 
 namespace UnityEngine
@@ -9,6 +9,7 @@ namespace UnityEngine
         public static string streamingAssetsPath => EngineHost.StreamingAssetsPath;
         public static int targetFrameRate { get; set; } = -1;
         public static SystemLanguage systemLanguage => EngineHost.SystemLanguage;
+        public static RuntimePlatform platform => RuntimePlatform.Android;
 
         public static void Quit() => EngineHost.QuitRequested = true;
     }
@@ -26,6 +27,11 @@ namespace UnityEngine
             string english = (c.IsNeutralCulture ? c : c.Parent).EnglishName.Replace(" ", "");
             return System.Enum.TryParse(english, out SystemLanguage l) ? l : SystemLanguage.Unknown;
         }
+    }
+
+    public enum RuntimePlatform
+    {
+        IPhonePlayer = 8, Android = 11
     }
 
     public enum SystemLanguage

@@ -101,8 +101,9 @@ namespace Game.Tests
             Run("wait 1");
             string post = Assert.Single(session.StatsPosts);
             Assert.Contains("\"rpc\":1001", post);
+            Assert.Contains("{\"deviceId\":\"" + SystemInfo.deviceUniqueIdentifier + "\",", post);
             Assert.Contains("\"deviceType\":\"android\",\"startLevel\":\"1\"", post);
-            Assert.Equal(new[] { "[stats] post " + post, "[stats] reply {\"msgs\":{\"deviceID\":\"DSFGGA334TEDF43\"}}" }, printed.Where(l => l.StartsWith("[stats]")));
+            Assert.Equal(new[] { "[stats] post " + post, "[stats] reply {\"msgs\":{\"deviceID\":\"" + SystemInfo.deviceUniqueIdentifier + "\"}}" }, printed.Where(l => l.StartsWith("[stats]")));
             Assert.DoesNotContain(printed, l => l.Contains("Exception"));
         }
 
