@@ -70,6 +70,8 @@ public class ResourceManager : MonoSingleton<ResourceManager>
         {
             val += item;
         }
+        // Each bundle counts up to 2, so all done gives 1.
+        loadPercent = val / (loadProgresses.Count * 2f);
     }
 
     private IEnumerator LoadAssetBundle(string assetBundleInfo)
@@ -83,8 +85,13 @@ public class ResourceManager : MonoSingleton<ResourceManager>
         loadingAssetBundles.Add(assetBundleInfo);
         byte[] stream = null;
         yield return StartCoroutine(GetRequestData<byte[]>(GetStreamUrl(assetBundleInfo + ".u"),tmpStream=> stream = tmpStream));
-        while (stream == null)
-            yield return null;
+        // A failed request never calls back: the load ends and the bundle leaves the loading
+        // list, so a later request for it starts again.
+        if (stream == null)
+        {
+            loadingAssetBundles.Remove(assetBundleInfo);
+            yield break;
+        }
         FileUtility.Encypt(ref stream);
         AssetBundleCreateRequest createRequest = AssetBundle.LoadFromMemoryAsync(stream);
         while (!createRequest.isDone)
@@ -267,8 +274,8 @@ public class ResourceManager : MonoSingleton<ResourceManager>
             {
                 yield return null;
             }
-             // On a network error the callback is never invoked, so a caller waiting on the result
-             // waits forever. LoadAssetBundle's null-wait loop is one such caller.
+             // On a network error the callback is never invoked. LoadAssetBundle then finds no
+             // stream and gives the bundle up.
              if (!request.isNetworkError)
             {
                 if (callback!=null)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -290,6 +291,20 @@ namespace Game.Tests
             Image head = MainLayer.instance.GetComponentInChildren<AvatarRoot>().headImg;
             Assert.Equal(Host.Profile.headAvatar, head.sprite.name);
             Assert.Same(ResourceManager.instance.GetResource<Sprite>("0"), head.sprite);
+        }
+
+        [Fact]
+        public void S3_ABundleThatFailsToLoadEndsItsLoad()
+        {
+            bool ended = false;
+            IEnumerator Load()
+            {
+                yield return ResourceManager.instance.StartCoroutine("LoadAssetBundle", "missing");
+                ended = true;
+            }
+            ResourceManager.instance.StartCoroutine(Load());
+            Run("wait 1");
+            Assert.True(ended);
         }
 
         [Fact]
