@@ -148,10 +148,12 @@ public class SoundManager : MonoSingleton<SoundManager>
                 return;
             }
 
-            // The pool grows by one source whenever every existing effect source is busy.
+            // The pool grows by one source whenever every existing effect source is busy. A new
+            // source takes the saved volume, as the volume setter gives the existing ones.
             if (audio == null)
             {
                 audio = effectRoot.AddComponent<AudioSource>();
+                audio.volume = volume;
                 effectAudios.Add(audio);
             }
 

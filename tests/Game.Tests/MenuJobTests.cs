@@ -276,8 +276,10 @@ namespace Game.Tests
         {
             Assert.Contains("[sound] play BGMMain", printed);
             printed.Clear();
+            SoundManager.instance.volume = 0.4f;
             Run("click AddAtkBtn");
             Assert.Equal(new[] { "[sound] native play SoundsEffect/UIBtn.wav", "[sound] play LV_up" }, printed.FindAll(l => l.StartsWith("[sound]")));
+            Assert.Equal(0.4f, SoundManager.instance.transform.Find("EffectRoot").GetComponent<AudioSource>().volume);
             Run("click SoundBtn");
             printed.Clear();
             Run("click AddHPBtn");
