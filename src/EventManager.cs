@@ -89,48 +89,49 @@ public class EventManager : MonoSingleton<EventManager>
 
     /// <summary>
     /// Each DelEvent overload removes one occurrence of the handler. Once the last one is removed,
-    /// the key stays in the map with a null value.
+    /// the key stays in the map with a null value. A key that holds no handler of that type is left
+    /// as it is, with an error logged.
     /// </summary>
     public void DelEvent<R>(EventKey key, CallBackR<R> callBack)
     {
-        if (CheckAddDelegate(key, callBack)) eventDic[key] = (CallBackR<R>)eventDic[key] - callBack;
+        if (CheckDelDelegate(key, callBack)) eventDic[key] = (CallBackR<R>)eventDic[key] - callBack;
     }
 
     public void DelEvent<T, R>(EventKey key, CallBackR<T, R> callBack)
     {
-        if (CheckAddDelegate(key, callBack)) eventDic[key] = (CallBackR<T, R>)eventDic[key] - callBack;
+        if (CheckDelDelegate(key, callBack)) eventDic[key] = (CallBackR<T, R>)eventDic[key] - callBack;
     }
 
     public void DelEvent<T, U, R>(EventKey key, CallBackR<T, U, R> callBack)
     {
-        if (CheckAddDelegate(key, callBack))
+        if (CheckDelDelegate(key, callBack))
             eventDic[key] = (CallBackR<T, U, R>)eventDic[key] - callBack;
     }
 
     public void DelEvent<T, U, V, R>(EventKey key, CallBackR<T, U, V, R> callBack)
     {
-        if (CheckAddDelegate(key, callBack))
+        if (CheckDelDelegate(key, callBack))
             eventDic[key] = (CallBackR<T, U, V, R>)eventDic[key] - callBack;
     }
 
     public void DelEvent(EventKey key, CallBack callBack)
     {
-        if (CheckAddDelegate(key, callBack)) eventDic[key] = (CallBack)eventDic[key] - callBack;
+        if (CheckDelDelegate(key, callBack)) eventDic[key] = (CallBack)eventDic[key] - callBack;
     }
 
     public void DelEvent<T>(EventKey key, CallBack<T> callBack)
     {
-        if (CheckAddDelegate(key, callBack)) eventDic[key] = (CallBack<T>)eventDic[key] - callBack;
+        if (CheckDelDelegate(key, callBack)) eventDic[key] = (CallBack<T>)eventDic[key] - callBack;
     }
 
     public void DelEvent<T, U>(EventKey key, CallBack<T, U> callBack)
     {
-        if (CheckAddDelegate(key, callBack)) eventDic[key] = (CallBack<T, U>)eventDic[key] - callBack;
+        if (CheckDelDelegate(key, callBack)) eventDic[key] = (CallBack<T, U>)eventDic[key] - callBack;
     }
 
     public void DelEvent<T, U, V>(EventKey key, CallBack<T, U, V> callBack)
     {
-        if (CheckAddDelegate(key, callBack)) eventDic[key] = (CallBack<T, U, V>)eventDic[key] - callBack;
+        if (CheckDelDelegate(key, callBack)) eventDic[key] = (CallBack<T, U, V>)eventDic[key] - callBack;
     }
 
     /// <summary>

@@ -29,7 +29,7 @@ foreach (LanguageConfig.KeyUnit keyUnit in this.list)
 if (!this.keyDic.ContainsKey(keyUnit.Key))
 {
 Dictionary<SystemLanguage, string> dictionary = new Dictionary<SystemLanguage, string>();
-// A row with only a key has null values, which makes this loop throw.
+// A row with only a key has no values, so its key maps to an empty dictionary.
 foreach (LanguageConfig.ValueUnit valueUnit in keyUnit.values)
 {
 if (!dictionary.ContainsKey(valueUnit.language))
@@ -93,7 +93,7 @@ public class KeyUnit
 {
 public string Key;
 
-public List<LanguageConfig.ValueUnit> values;
+public List<LanguageConfig.ValueUnit> values = new List<LanguageConfig.ValueUnit>();
 }
 
 [Serializable]
