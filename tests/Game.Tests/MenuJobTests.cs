@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -265,12 +266,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void M14_AnAppClosedFromTheBackgroundSavedTheTimeItLeft()
+        {
+            AwayFor(40);
+            Run("focus off");
+            LitJson.JsonData saved = LitJson.JsonMapper.ToObject(File.ReadAllText(Path.Combine(dir, "AppData.json")));
+            Assert.Equal(AppData.instance.beginSwitchTime, (string)saved["beginSwitchTime"]);
+        }
+
+        [Fact]
         public void S1_SoundsPlayByIdOnlyWhileOn()
         {
             Assert.Contains("[sound] play BGMMain", printed);
             printed.Clear();
+            SoundManager.instance.volume = 0.4f;
             Run("click AddAtkBtn");
             Assert.Equal(new[] { "[sound] native play SoundsEffect/UIBtn.wav", "[sound] play LV_up" }, printed.FindAll(l => l.StartsWith("[sound]")));
+            Assert.Equal(0.4f, SoundManager.instance.transform.Find("EffectRoot").GetComponent<AudioSource>().volume);
             Run("click SoundBtn");
             printed.Clear();
             Run("click AddHPBtn");
@@ -284,6 +296,20 @@ namespace Game.Tests
             Image head = MainLayer.instance.GetComponentInChildren<AvatarRoot>().headImg;
             Assert.Equal(Host.Profile.headAvatar, head.sprite.name);
             Assert.Same(ResourceManager.instance.GetResource<Sprite>("0"), head.sprite);
+        }
+
+        [Fact]
+        public void S3_ABundleThatFailsToLoadEndsItsLoad()
+        {
+            bool ended = false;
+            IEnumerator Load()
+            {
+                yield return ResourceManager.instance.StartCoroutine("LoadAssetBundle", "missing");
+                ended = true;
+            }
+            ResourceManager.instance.StartCoroutine(Load());
+            Run("wait 1");
+            Assert.True(ended);
         }
 
         [Fact]
