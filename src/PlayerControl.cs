@@ -382,7 +382,7 @@ public class PlayerControl : MonoBehaviour
 
         Hp();
 
-        CleraTrailRendererList();
+        ClearTrailRendererList();
     }
 
     private void OnEnable()
@@ -486,7 +486,7 @@ public class PlayerControl : MonoBehaviour
         
         Hp();
         baohuzhao.SetActive(false);
-        CleraTrailRendererList();
+        ClearTrailRendererList();
         
     }
 
@@ -1260,7 +1260,7 @@ public class PlayerControl : MonoBehaviour
             });
     }
 
-    public void CleraTrailRendererList()
+    public void ClearTrailRendererList()
     {
         for (int i = 0; i < this.trailRendererList.Count; i++)
         {
