@@ -605,7 +605,7 @@ public class PlayerControl : MonoBehaviour
             UIManager.instance.HideMoveTips();
             moveDirection = -1;
             isTouched = true;
-            downMousePos = (Vector2)Input.mousePosition;
+            downMousePos = Input.mousePosition;
         }
 
         if (Input.GetMouseButtonUp(0))

@@ -68,7 +68,7 @@ public class PlayerTrigger : MonoBehaviour
 				{
 					// Lifesteal rounds up: attackNum 7 with skill_6 0.3 heals ceil(2.1) = 3,
 					// clamped to maxbloodVolume.
-					int num = (int)Math.Ceiling((double)(this.playerControl.attackNum * this.playerControl.skill_6));
+					int num = (int)Math.Ceiling(this.playerControl.attackNum * this.playerControl.skill_6);
 					this.playerControl.bloodVolume += num;
 					this.playerControl.bloodVolume = Mathf.Min(this.playerControl.bloodVolume, this.playerControl.maxbloodVolume);
 					this.playerControl.enpcHealthBar.MaxValue = (int)this.playerControl.maxbloodVolume;
