@@ -1171,8 +1171,7 @@ public class PlayerControl : MonoBehaviour
     {
         // The fill ratio is measured against max health, not against the shield granted.
         otherHpMax = this.maxbloodVolume;
-        var _changeValue = _value * this.maxbloodVolume;
-        otherHp += _changeValue;
+        otherHp += _value * this.maxbloodVolume;
         this.DAMAGE_REDUCESlider.fillAmount = otherHp / otherHpMax;
         this.DAMAGE_REDUCESlider.gameObject.SetActive(true);
     }
@@ -1289,8 +1288,7 @@ public class PlayerControl : MonoBehaviour
                 }
             }
 
-            var _hp = MonoSingleton<ConfigManager>.instance.SkinConfig.GetInfo(AppData.instance.tryId).hp;
-            bloodVolume = _hp;
+            bloodVolume = MonoSingleton<ConfigManager>.instance.SkinConfig.GetInfo(AppData.instance.tryId).hp;
             this.maxbloodVolume = this.bloodVolume;
             enpcHealthBar.MaxValue = (int) maxbloodVolume;
             enpcHealthBar.Value = (int) bloodVolume;
@@ -1299,8 +1297,7 @@ public class PlayerControl : MonoBehaviour
         if (AppData.instance.tryType == Enums.TryType.Weapon)
         {
             ShowWeapon(AppData.instance.tryId);
-            var _atk = MonoSingleton<ConfigManager>.instance.weaponConfig.GetInfo(AppData.instance.tryId).atk;
-            attackNum = _atk;
+            attackNum = MonoSingleton<ConfigManager>.instance.weaponConfig.GetInfo(AppData.instance.tryId).atk;
         }
 
         if (RunDlg.instance != null)
