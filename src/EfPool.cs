@@ -60,9 +60,9 @@ public class EfPool : BaseBehavior
 
     /// <summary>
     /// 生成特效. pos is a world position, also under a parent; num is the amount a damage number
-    /// shows, flag marks it as a gain.
+    /// shows, add marks it as a gain.
     /// </summary>
-    public GameObject CreateItem(int index, Vector3 pos, Transform parent = null, int num = 0, bool flag = false)
+    public GameObject CreateItem(int index, Vector3 pos, Transform parent = null, int num = 0, bool add = false)
     {
         _name = "Pool_" + itemPrefab[index].name;
         m_Pool = Singletons.Get<Pool_Comp>(_name);
@@ -82,7 +82,7 @@ public class EfPool : BaseBehavior
         cnUnit.transform.position = pos;
 
         itemList.Add(cnUnit);
-        cnUnit.Init(num, flag);
+        cnUnit.Init(num, add);
         return cnUnit.gameObject;
     }
 }

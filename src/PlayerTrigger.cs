@@ -68,24 +68,24 @@ public class PlayerTrigger : MonoBehaviour
 				{
 					// Lifesteal rounds up: attackNum 7 with skill_6 0.3 heals ceil(2.1) = 3,
 					// clamped to maxbloodVolume.
-					int num = (int)Math.Ceiling(this.playerControl.attackNum * this.playerControl.skill_6);
-					this.playerControl.bloodVolume += num;
+					int healAmount = (int)Math.Ceiling(this.playerControl.attackNum * this.playerControl.skill_6);
+					this.playerControl.bloodVolume += healAmount;
 					this.playerControl.bloodVolume = Mathf.Min(this.playerControl.bloodVolume, this.playerControl.maxbloodVolume);
 					this.playerControl.enpcHealthBar.MaxValue = (int)this.playerControl.maxbloodVolume;
 					this.playerControl.enpcHealthBar.Value = (int)this.playerControl.bloodVolume;
-					EfPool.instance.CreateItem(4, Vector3.zero, this.playerControl.bloodLossParent, num, true);
+					EfPool.instance.CreateItem(4, Vector3.zero, this.playerControl.bloodLossParent, healAmount, true);
 					EfPool.instance.CreateItem(6, this.playerControl.attackHitPoint.transform.position, this.playerControl.moveObj.transform, 0, false);
 				}
 			}
 			// Breakable props carry OtherItem on the collider itself, not the parent, and share
 			// the AIEnemy tag.
-			OtherItem component = other.GetComponent<OtherItem>();
-			if (component != null && component.beHitBool)
+			OtherItem otherItem = other.GetComponent<OtherItem>();
+			if (otherItem != null && otherItem.beHitBool)
 			{
 				MonoSingleton<SoundManager>.instance.Play(Enums.SoundId.PoSui, false, null);
-				component.beHitBool = false;
+				otherItem.beHitBool = false;
 				this.playerControl.Attack();
-				Enums.AiEnemyId aiEnemyId = component.aiEnemyItemInfo.aiEnemyId;
+				Enums.AiEnemyId aiEnemyId = otherItem.aiEnemyItemInfo.aiEnemyId;
 				if (aiEnemyId == Enums.AiEnemyId.banzi || aiEnemyId == Enums.AiEnemyId.Tong)
 				{
 					aienemy = other.GetComponent<AIEnemy>();
@@ -107,13 +107,13 @@ public class PlayerTrigger : MonoBehaviour
 						other.transform.GetComponent<AIEnemy>().restore();
 					}
 				}
-				if (component.aiEnemyItemInfo.aiEnemyId == Enums.AiEnemyId.XiangZi)
+				if (otherItem.aiEnemyItemInfo.aiEnemyId == Enums.AiEnemyId.XiangZi)
 				{
 					// Opening a chest stops movement and clears gameStart, which also halts the
 					// round countdown.
 					this.playerControl.moveBoolIng = false;
 					this.playerControl.gameStart = false;
-					component.XiangZiOpen();
+					otherItem.XiangZiOpen();
 				}
 			}
 		}
