@@ -22,14 +22,14 @@ public class CameraMove : MonoBehaviour
     }
 
     /// <summary>
-    /// Rest position is captured at start. A shake runs a random count of num1 to num2 minus one
-    /// steps.
+    /// Rest position is captured at start. A shake runs a random count of minCount to maxCount
+    /// minus one steps.
     /// </summary>
-    public void Init(int num1= 20,int num2 = 30)
+    public void Init(int minCount= 20,int maxCount = 30)
     {
         _isShake = false;
         _currentPosition = transform.localPosition;
-        _shakeCount = Random.Range(num1, num2);
+        _shakeCount = Random.Range(minCount, maxCount);
         _isShake = true;
     }
 
@@ -50,17 +50,17 @@ public class CameraMove : MonoBehaviour
             if (_shakeTime + _shakeCD < Time.time && _shakeCount > 0)
             {
                 _shakeCount--;
-                float _temp = Random.Range(-0.04f, 0.02f);
+                float _offset = Random.Range(-0.04f, 0.02f);
            
                 // At count 1 the camera returns to rest and stops, so the last step is skipped.
                 if (_shakeCount == 1)
                 {
                    
-                    _temp = 0;
+                    _offset = 0;
                     _isShake = false;
                 }
                 _shakeTime = Time.time;
-                transform.localPosition = _currentPosition + Vector3.one * _temp;
+                transform.localPosition = _currentPosition + Vector3.one * _offset;
             }
         }
         else
