@@ -288,7 +288,7 @@ public class AIEnemy : Pooled_BehaviorUnit {
     /// farther than 1 unit, chooses one, and sets endPoint and endQu for it. Nothing happens while
     /// A* movement is active.
     /// </summary>
-    public void Test(bool _start = false,bool _start2 = false) {
+    public void Test(bool _start = false,bool _faceSpawnYaw = false) {
         if (aiPath.canMove) {
             // When A* is steering, the manual turn is cancelled and the model's local rotation is
             // reset so it faces along the path.
@@ -305,15 +305,15 @@ public class AIEnemy : Pooled_BehaviorUnit {
             // moved since the last call.
             rayList[i] = new Ray(this.transform.position, direction[i]);
 
-            RaycastHit h;
-            if (Physics.Raycast(rayList[i], out h, 100, DatasInfo.instance.layerMask)) {
-                Debug.DrawLine(this.transform.position, h.point, Color.red);
-                des = (transform.position - h.point).magnitude;
+            RaycastHit hit;
+            if (Physics.Raycast(rayList[i], out hit, 100, DatasInfo.instance.layerMask)) {
+                Debug.DrawLine(this.transform.position, hit.point, Color.red);
+                des = (transform.position - hit.point).magnitude;
                 // A hit closer than 1 unit means there is no room to walk that way, so that
                 // direction is left out.
                 if (des > 1 ) {
-                    obsV3List.Add(i, h.point);
-                    obsList.Add(i, h.transform);
+                    obsV3List.Add(i, hit.point);
+                    obsList.Add(i, hit.transform);
                     indexList.Add(i);
                 }
             }
@@ -327,7 +327,7 @@ public class AIEnemy : Pooled_BehaviorUnit {
             // For the first pick, the spawn yaw decides the direction: 0 gives +z, 90 gives +x,
             // 180 gives -z and 270 gives -x. This holds only if the yaw is one of these four
             // values, and only if that way has room; else the random pick stays.
-            if (_start2) {
+            if (_faceSpawnYaw) {
                 if (Math.Abs(localEulerAnglesY - 180) < 0.1f) {
                     moveDirection = 3;
                 }
@@ -345,18 +345,18 @@ public class AIEnemy : Pooled_BehaviorUnit {
                 }
             }else if (indexList.Count > 1) {
                 if (oldMoveDirection == 0) {
-                    _oldMoveDirection = 1;
+                    oppositeMoveDirection = 1;
                 }
                 if (oldMoveDirection == 1) {
-                    _oldMoveDirection = 0;
+                    oppositeMoveDirection = 0;
                 }
                 if (oldMoveDirection == 2) {
-                    _oldMoveDirection = 3;
+                    oppositeMoveDirection = 3;
                 }
                 if (oldMoveDirection == 3) {
-                    _oldMoveDirection = 2;
+                    oppositeMoveDirection = 2;
                 }
-                while (moveDirection == _oldMoveDirection) {
+                while (moveDirection == oppositeMoveDirection) {
                     index = UnityEngine.Random.Range(0, indexList.Count);
                     moveDirection = indexList[index];
                 }
@@ -669,7 +669,7 @@ public class AIEnemy : Pooled_BehaviorUnit {
     [Header("正在第三段攻击")]
     public bool ai17AtkTime3Bool;
 
-    int _oldMoveDirection;
+    int oppositeMoveDirection;
     int randomNum;
 
     int canSearchTime;

@@ -66,9 +66,9 @@ public class AiBulletPool : BaseBehavior
 
     /// <summary>
     /// 生成子弹: from start toward end. explodeTime (frames) above 0 makes it a grenade that waits
-    /// there; flag is the second grenade of a double throw.
+    /// there; secondGrenade is the second grenade of a double throw.
     /// </summary>
-    public GameObject CreateBullet(int index, Transform start, Vector3 end, int atk, Transform parent = null, float speed = 10, int explodeTime = 0, bool flag = false)
+    public GameObject CreateBullet(int index, Transform start, Vector3 end, int atk, Transform parent = null, float speed = 10, int explodeTime = 0, bool secondGrenade = false)
     {
         _name = "Pool_" + itemPrefab[index].name;
         m_Pool = Singletons.Get<Pool_Comp>(_name);
