@@ -248,21 +248,21 @@ public class LevelData
             Debug.Log("obstacleRoot == null:"+ levelTrans.gameObject.name);
         }
         //猴山
-        Transform enermyRoot = levelTrans.Find("AllEnemy");
+        Transform enemyRoot = levelTrans.Find("AllEnemy");
         // Falls back to AllAIEnemy when AllEnemy is absent.
-        if (enermyRoot == null)
+        if (enemyRoot == null)
         {
             //动物园
-            enermyRoot = levelTrans.Find("AllAIEnemy");
+            enemyRoot = levelTrans.Find("AllAIEnemy");
         }
-        if (enermyRoot != null)
+        if (enemyRoot != null)
         {
-            enermyRoot.gameObject.SetActive(true);
+            enemyRoot.gameObject.SetActive(true);
 
             enemies = new List<EnemyData>();
-            for (int i = 0; i < enermyRoot.childCount; i++)
+            for (int i = 0; i < enemyRoot.childCount; i++)
             {
-                NoShowAIEnemy enemy = enermyRoot.GetChild(i)?.GetComponent<NoShowAIEnemy>();
+                NoShowAIEnemy enemy = enemyRoot.GetChild(i)?.GetComponent<NoShowAIEnemy>();
                 if(enemy == null)
                     continue;
                 EnemyData data = new EnemyData(enemy.transform)
@@ -316,10 +316,10 @@ public class LevelData
         }
         if (obstacles != null)
         {
-            foreach (ObstacleData go in obstacles)
+            foreach (ObstacleData obstacleData in obstacles)
             {
 
-                BaseData.TransVector3 transVector3 = go.pos;
+                BaseData.TransVector3 transVector3 = obstacleData.pos;
                 // Offset by 4 and rounded, where .5 goes to the even number. For example, pos x
                 // -2.4 gives 2 and pos z 1.6 gives 6.
                 int x = Mathf.RoundToInt((float)transVector3.x + 4);
