@@ -382,7 +382,7 @@ public class PlayerControl : MonoBehaviour
 
         Hp();
 
-        CleraTrailRendererList();
+        ClearTrailRendererList();
     }
 
     private void OnEnable()
@@ -486,7 +486,7 @@ public class PlayerControl : MonoBehaviour
         
         Hp();
         baohuzhao.SetActive(false);
-        CleraTrailRendererList();
+        ClearTrailRendererList();
         
     }
 
@@ -605,7 +605,7 @@ public class PlayerControl : MonoBehaviour
             UIManager.instance.HideMoveTips();
             moveDirection = -1;
             isTouched = true;
-            downMousePos = (Vector2)Input.mousePosition;
+            downMousePos = Input.mousePosition;
         }
 
         if (Input.GetMouseButtonUp(0))
@@ -1171,8 +1171,7 @@ public class PlayerControl : MonoBehaviour
     {
         // The fill ratio is measured against max health, not against the shield granted.
         otherHpMax = this.maxbloodVolume;
-        var _changeValue = _value * this.maxbloodVolume;
-        otherHp += _changeValue;
+        otherHp += _value * this.maxbloodVolume;
         this.DAMAGE_REDUCESlider.fillAmount = otherHp / otherHpMax;
         this.DAMAGE_REDUCESlider.gameObject.SetActive(true);
     }
@@ -1260,7 +1259,7 @@ public class PlayerControl : MonoBehaviour
             });
     }
 
-    public void CleraTrailRendererList()
+    public void ClearTrailRendererList()
     {
         for (int i = 0; i < this.trailRendererList.Count; i++)
         {
@@ -1289,8 +1288,7 @@ public class PlayerControl : MonoBehaviour
                 }
             }
 
-            var _hp = MonoSingleton<ConfigManager>.instance.SkinConfig.GetInfo(AppData.instance.tryId).hp;
-            bloodVolume = _hp;
+            bloodVolume = MonoSingleton<ConfigManager>.instance.SkinConfig.GetInfo(AppData.instance.tryId).hp;
             this.maxbloodVolume = this.bloodVolume;
             enpcHealthBar.MaxValue = (int) maxbloodVolume;
             enpcHealthBar.Value = (int) bloodVolume;
@@ -1299,8 +1297,7 @@ public class PlayerControl : MonoBehaviour
         if (AppData.instance.tryType == Enums.TryType.Weapon)
         {
             ShowWeapon(AppData.instance.tryId);
-            var _atk = MonoSingleton<ConfigManager>.instance.weaponConfig.GetInfo(AppData.instance.tryId).atk;
-            attackNum = _atk;
+            attackNum = MonoSingleton<ConfigManager>.instance.weaponConfig.GetInfo(AppData.instance.tryId).atk;
         }
 
         if (RunDlg.instance != null)
