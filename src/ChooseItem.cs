@@ -200,7 +200,7 @@ public class ChooseItem : MonoBehaviour
                     _adPlace = ZenroTroSDK.AdPlace.BreakThrough;
                 }
                 // The reward is granted inside the ad callback whatever its bool argument holds.
-                ZenroTroSDK.instance.ShowAd(AdType.VIDEO, (ZenroTroSDK.AdPlace)_adPlace, (b) => {
+                ZenroTroSDK.instance.ShowAd(AdType.VIDEO, _adPlace, (b) => {
                     AddItem();
                 });
                 break;
@@ -383,40 +383,40 @@ public class ChooseItem : MonoBehaviour
 
     void ChangeBg()
     {
-        switch ((int)buyITemType)
+        switch (buyITemType)
         {
-            case (int)Enums.BuyITemType.Skill_0:
+            case Enums.BuyITemType.Skill_0:
                 // bgId indexes bgSpriteList and bgMaskList. Skill_5, Skill_6 and Skill_7 shift it
                 // up by one, and Skill_4 is fixed at 3, so both lists need at least index+2
                 // entries.
                 bgId = index;
                 icon2Id = 0;
                 break;
-            case (int)Enums.BuyITemType.Skill_1:
+            case Enums.BuyITemType.Skill_1:
                 bgId = index;
                 icon2Id = 2;
                 break;
-            case (int)Enums.BuyITemType.Skill_2:
+            case Enums.BuyITemType.Skill_2:
                 bgId = index;
                 icon2Id = 1;
                 break;
-            case (int)Enums.BuyITemType.Skill_3:
+            case Enums.BuyITemType.Skill_3:
                 bgId = index;
                 icon2Id = 2;
                 break;
-            case (int)Enums.BuyITemType.Skill_4:
+            case Enums.BuyITemType.Skill_4:
                 bgId = 3;
                 icon2Id = 0;
                 break;
-            case (int)Enums.BuyITemType.Skill_5:
+            case Enums.BuyITemType.Skill_5:
                 bgId = index + 1;
                 icon2Id = 0;
                 break;
-            case (int)Enums.BuyITemType.Skill_6:
+            case Enums.BuyITemType.Skill_6:
                 bgId = index + 1;
                 icon2Id = 2;
                 break;
-            case (int)Enums.BuyITemType.Skill_7:
+            case Enums.BuyITemType.Skill_7:
                 bgId = index + 1;
                 icon2Id = 0;
                 break;

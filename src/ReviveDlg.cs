@@ -379,7 +379,7 @@ public class ReviveDlg : BaseDlg
         {
             // Same layout offsets as LoadIngAnimBack3: -122 on long screens, -140 otherwise.
             TopLevelsDlg.instance.lvInfo.localPosition =
-                    new Vector3(0f, MonoSingleton<App>.instance.longScreen ? (float)(-122) : (float)(-140), 0f);
+                    new Vector3(0f, MonoSingleton<App>.instance.longScreen ? -122 : -140, 0f);
         }
         // Init runs before Recovery so the player is reset before returning to the main layer.
         PlayerControl.instance.Init();

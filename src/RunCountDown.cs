@@ -32,9 +32,9 @@ public class RunCountDown : MonoBehaviour
 		}
 		else
 		{
-			this.allTime1 = (float)ScenesInfo.instance.allTime;
+			this.allTime1 = ScenesInfo.instance.allTime;
 		}
-		this.allTime1 = Mathf.Min(this.allTime1, (float)ScenesInfo.instance.allTime);
+		this.allTime1 = Mathf.Min(this.allTime1, ScenesInfo.instance.allTime);
 		this.allTime2 = this.allTime1;
 		// Total frames at a fixed 60 per second, used for the fill bar; 30s gives 1800.
 		this.allTime3 = this.allTime2 * 60f;
