@@ -161,8 +161,7 @@ public class ChooseItem : MonoBehaviour
     public void BtnClick(Button btn)
     {
         SoundManager.instance.Play(Enums.SoundId.UIBtn);
-        string _btnName = btn.name;
-        switch (_btnName)
+        switch (btn.name)
         {
             case "GetBtn1":
             case "GetBtn2":

@@ -81,8 +81,7 @@ public class RunDlg : BaseDlg
         DynamicData.Instance.inGame = true;
         // Pulls the top bar down by the height the safe area leaves free at the top of the screen,
         // so it clears a notch or status bar.
-        var t = transform.Find("Top");
-        (t as RectTransform).offsetMax = new Vector2(0f, -(Screen.height - Screen.safeArea.yMax));
+        (transform.Find("Top") as RectTransform).offsetMax = new Vector2(0f, -(Screen.height - Screen.safeArea.yMax));
     }
 
     public override void OnHide()
