@@ -12,7 +12,7 @@ public class ReadyItem : MonoBehaviour
 		this.icon.sprite = ReadyDlg.instance.iconSprite[this.index];
 		if (AppData.instance.languageType == Enums.LanguageType.Chinese)
 		{
-			if (this.index == 10 || this.index == 11)
+			if (this.index == (int)Enums.AiEnemyId.banzi || this.index == (int)Enums.AiEnemyId.XiangZi)
 			{
 				this.des.text = "固定的";
 			}
@@ -21,7 +21,7 @@ public class ReadyItem : MonoBehaviour
 				this.des.text = "移动的";
 			}
 		}
-		else if (this.index == 10 || this.index == 11)
+		else if (this.index == (int)Enums.AiEnemyId.banzi || this.index == (int)Enums.AiEnemyId.XiangZi)
 		{
 			this.des.text = "Immobile";
 		}

@@ -31,17 +31,17 @@ public class StopDlg : BaseDlg
         }
 
         ZenroTroSDK.instance.HideBanner();
-        // Ad place 1 while in a match, 0 otherwise.
-        int mInt = 1;
+        // Ad place Racing while in a match, BreakThrough otherwise.
+        ZenroTroSDK.AdPlace adPlace = ZenroTroSDK.AdPlace.Racing;
         if (DatasInfo.instance.matchBool)
         {
-            mInt = 1;
+            adPlace = ZenroTroSDK.AdPlace.Racing;
         }
         else
         {
-            mInt = 0;
+            adPlace = ZenroTroSDK.AdPlace.BreakThrough;
         }
-        ZenroTroSDK.instance.ShowAd(AdType.INTERSTITIAL, (ZenroTroSDK.AdPlace)(mInt), null);
+        ZenroTroSDK.instance.ShowAd(AdType.INTERSTITIAL, adPlace, null);
     }
 
     void Init()
