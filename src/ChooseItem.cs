@@ -246,9 +246,9 @@ public class ChooseItem : MonoBehaviour
             if (buyITemType == Enums.BuyITemType.Skill_1)
             {
                 //血量
-                int a = (int)Math.Ceiling(PlayerControl.instance.maxbloodVolume * skillDetailedConfig.GetInfo((int)buyITemType).skillList[index] / 100f);
-                PlayerControl.instance.maxbloodVolume += a;
-                PlayerControl.instance.bloodVolume += a;
+                int addHp = (int)Math.Ceiling(PlayerControl.instance.maxbloodVolume * skillDetailedConfig.GetInfo((int)buyITemType).skillList[index] / 100f);
+                PlayerControl.instance.maxbloodVolume += addHp;
+                PlayerControl.instance.bloodVolume += addHp;
                 if (PlayerControl.instance.bloodVolume >= PlayerControl.instance.maxbloodVolume)
                 {
                     PlayerControl.instance.bloodVolume = PlayerControl.instance.maxbloodVolume;
@@ -274,8 +274,8 @@ public class ChooseItem : MonoBehaviour
             if (buyITemType == Enums.BuyITemType.Skill_3)
             {
                 //生命恢复
-                int a = (int)Math.Ceiling(PlayerControl.instance.maxbloodVolume * skillDetailedConfig.GetInfo((int)buyITemType).skillList[index] / 100f);
-                PlayerControl.instance.bloodVolume += a;
+                int addHp = (int)Math.Ceiling(PlayerControl.instance.maxbloodVolume * skillDetailedConfig.GetInfo((int)buyITemType).skillList[index] / 100f);
+                PlayerControl.instance.bloodVolume += addHp;
                 if (PlayerControl.instance.bloodVolume >= PlayerControl.instance.maxbloodVolume)
                 {
                     PlayerControl.instance.bloodVolume = PlayerControl.instance.maxbloodVolume;

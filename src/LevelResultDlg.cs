@@ -23,18 +23,18 @@ public class LevelResultDlg : BaseDlg
     public override void OnShow(object obj)
     {
         base.OnShow(obj);
-        int i = ScenesInfo.instance.scenesId;
+        int sceneIndex = ScenesInfo.instance.scenesId;
         // The level shown is the next one after those completed in this scene. Teaching step 4
         // forces scene 0, level 1.
-        int level = AppData.instance.scenesLevelOK[i] + 1;
+        int level = AppData.instance.scenesLevelOK[sceneIndex] + 1;
         if (AppData.instance.teaching == 4) {
             level = 1;
-            i = 0;
+            sceneIndex = 0;
         }
 
         // Capped at 60, and 60 and above is shown as "通关". maxLevel hides the Next button.
         level = Mathf.Min(60, level);
-        bool maxLevel = level == AppData.instance.scenesLevelAll[i];
+        bool maxLevel = level == AppData.instance.scenesLevelAll[sceneIndex];
         AppData.instance.tryType = TryType.No;
         RunDlg.instance.runCountDown.PlayAnim("Idle");
         MonoSingleton<UIManager>.instance.HideDlg<TopLevelsDlg>();
@@ -76,7 +76,7 @@ public class LevelResultDlg : BaseDlg
         rewardImage.gameObject.SetActive(false);
         // Scene and level are sent 1-based; for example scene index 0, level 5 is sent as 1, 5.
         // gameReward stays null until the reply comes, so Get can be pressed before it arrives.
-        MonoSingleton<ZenroTroSDK>.instance.QueryResult(ZenroTroSDK.AdPlace.BreakThrough, i + 1, level, -1, (GameReward reward) =>
+        MonoSingleton<ZenroTroSDK>.instance.QueryResult(ZenroTroSDK.AdPlace.BreakThrough, sceneIndex + 1, level, -1, (GameReward reward) =>
         {
             gameReward = reward;
             bool isHongBao = false;

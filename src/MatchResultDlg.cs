@@ -37,7 +37,7 @@ public class MatchResultDlg : BaseDlg
     float hongBaoMoney = 0.5f;//成功为0.5，失败为0.1
     string des = "";
 
-    Vector3 v3 = new Vector3(0, 0, -1f);
+    Vector3 rotateAxis = new Vector3(0, 0, -1f);
     float speed = 30;
 
     GameReward gameReward;
@@ -143,7 +143,7 @@ public class MatchResultDlg : BaseDlg
     void Update()
     {
         // Rotates 30 degrees per second clockwise around local Z, independent of frame rate.
-        bg.Rotate(v3 * (Time.deltaTime * speed), Space.Self);//旋转
+        bg.Rotate(rotateAxis * (Time.deltaTime * speed), Space.Self);//旋转
     }
 
     public void BtnClickList(Button btn)

@@ -44,8 +44,8 @@ public class ReadyDlg : BaseDlg
 
     public Camera uiCamera;
 
-    Vector3 v1 = new Vector3(1, 1, 1);
-    Quaternion qu0 = Quaternion.Euler(0, 0, 0);
+    Vector3 itemScale = new Vector3(1, 1, 1);
+    Quaternion itemRotation = Quaternion.Euler(0, 0, 0);
 
     private void Awake()
     {
@@ -173,8 +173,8 @@ public class ReadyDlg : BaseDlg
             for (int i = 0; i < 5; i++)
             {
                 GameObject obj = Instantiate(item, itemParent);
-                obj.transform.localScale = v1;
-                obj.transform.localRotation = qu0;
+                obj.transform.localScale = itemScale;
+                obj.transform.localRotation = itemRotation;
             }
         }
 

@@ -73,7 +73,7 @@ public class ReviveDlg : BaseDlg
     [Header("多久显示关闭按钮帧")]
     private int timeShowCloseBtn = 180;
 
-    private bool timeShowBoool = true;
+    private bool timeShowBool = true;
 
     /// <summary>
     /// 数字跳动动画

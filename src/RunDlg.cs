@@ -413,16 +413,16 @@ public class RunDlg : BaseDlg
             }
             if(!appearBool)
             {
-                int a = 1;
+                int hpItem = 1;
                 if (Random.Range(0, 2) == 0)
                 {
-                    a = 1;
+                    hpItem = 1;
                 }
                 else
                 {
-                    a = 3;
+                    hpItem = 3;
                 }
-                randomItemList[Random.Range(0, randomItemList.Count)] = a;
+                randomItemList[Random.Range(0, randomItemList.Count)] = hpItem;
             }
         }
         
