@@ -81,8 +81,7 @@ public class RunDlg : BaseDlg
         DynamicData.Instance.inGame = true;
         // Pulls the top bar down by the height the safe area leaves free at the top of the screen,
         // so it clears a notch or status bar.
-        var t = transform.Find("Top");
-        (t as RectTransform).offsetMax = new Vector2(0f, -(Screen.height - Screen.safeArea.yMax));
+        (transform.Find("Top") as RectTransform).offsetMax = new Vector2(0f, -(Screen.height - Screen.safeArea.yMax));
     }
 
     public override void OnHide()
@@ -414,16 +413,16 @@ public class RunDlg : BaseDlg
             }
             if(!appearBool)
             {
-                int a = 1;
+                int hpItem = 1;
                 if (Random.Range(0, 2) == 0)
                 {
-                    a = 1;
+                    hpItem = 1;
                 }
                 else
                 {
-                    a = 3;
+                    hpItem = 3;
                 }
-                randomItemList[Random.Range(0, randomItemList.Count)] = a;
+                randomItemList[Random.Range(0, randomItemList.Count)] = hpItem;
             }
         }
         
