@@ -11,13 +11,13 @@ public class AdapterSafeArea : MonoBehaviour
     void Start()
     {
         top = ((RectTransform)transform).sizeDelta.x / Screen.width *(Screen.height - Screen.safeArea.height);
-        Vector2 position = (Vector2)((RectTransform)transform).localPosition;
+        Vector2 position = transform.localPosition;
           
         if (top != 0)
         {
             // Moves down by the notch height plus downNum for extra margin.
             position.y -= (top+ downNum);
-            ((RectTransform)transform).localPosition = position;
+            transform.localPosition = position;
             hasNotchAt ="1";
         }
         else

@@ -240,7 +240,7 @@ public class MainLayer : BaseLayer
             UIPool.instance.RestoreAll();
         }
         // A trial that has already been used is cleared when the player comes back to the menu.
-        if ((int)AppData.instance.tryType != (int)Enums.TryType.No && AppData.instance.useTryBool == true)
+        if (AppData.instance.tryType != Enums.TryType.No && AppData.instance.useTryBool == true)
         {
             AppData.instance.tryType = Enums.TryType.No;
         }
