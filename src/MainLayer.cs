@@ -995,7 +995,7 @@ public class MainLayer : BaseLayer
             }
             // Type 0 is the upgrade panel. It scales in from zero, and the info block moves to y
             // 150. Any other type moves it to y 240.
-            if ((int)_index == 0)
+            if (_index == Enums.MainBtnType.up)
             {
                 upContainer.localScale = Vector3.zero;
                 upContainer.DOKill();
