@@ -228,10 +228,9 @@ public class EffectItem : MonoBehaviour
             //购买统计事件
             Dictionary<string, string> hashTableValue = new Dictionary<string, string>();
             hashTableValue.Add("buyEffeft",index.ToString());
-            Dictionary<string, string> str_Dic = hashTableValue;
             // The payload is JSON such as {"buyEffeft":"3"}; the key spelling is part of the sent
             // event.
-            SDKControl.Instance.DoStatisticsEvent("5", "buyEffeft", JsonMapper.ToJson(str_Dic));
+            SDKControl.Instance.DoStatisticsEvent("5", "buyEffeft", JsonMapper.ToJson(hashTableValue));
             MainLayer.instance.ShowUpAndBuy(MainBtnType.up);
         }));
     }

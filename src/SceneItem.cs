@@ -88,8 +88,7 @@ public class SceneItem : MonoBehaviour
 			AppData.instance.firstGame = true;
 			Dictionary<string, string> dictionary = new Dictionary<string, string>();
 			dictionary.Add("event_7", this.index.ToString());
-			Dictionary<string, string> content = dictionary;
-			SDKControl.Instance.DoStatisticsEvent("6", "event_7", JsonMapper.ToJson(content));
+			SDKControl.Instance.DoStatisticsEvent("6", "event_7", JsonMapper.ToJson(dictionary));
 		}
 		PlayerControl.instance.mCameraMove(delegate()
 		{

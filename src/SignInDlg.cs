@@ -46,8 +46,7 @@ public class SignInDlg : BaseDlg
     {
         Dictionary<string, string> eventValue = new Dictionary<string, string>();
         eventValue.Add("event_2", "1");
-        Dictionary<string, string> eventValueResult = eventValue;
-        SDKControl.Instance.DoStatisticsEvent("6", "event_2", JsonMapper.ToJson(eventValueResult));
+        SDKControl.Instance.DoStatisticsEvent("6", "event_2", JsonMapper.ToJson(eventValue));
 
         getBtnOk.SetActive(false);
         getBtn.SetActive(false);
@@ -136,8 +135,7 @@ public class SignInDlg : BaseDlg
                 Dictionary<string, string> eventValue = new Dictionary<string, string>();
                 // Analytics report the day one-based: yesDay 0 is sent as "1".
                 eventValue.Add("signInDay", (AppData.instance.yesDay + 1).ToString());
-                Dictionary<string, string> eventValueResult = eventValue;
-                SDKControl.Instance.DoStatisticsEvent("5", "signIn", JsonMapper.ToJson(eventValueResult));
+                SDKControl.Instance.DoStatisticsEvent("5", "signIn", JsonMapper.ToJson(eventValue));
 
                 SignInConfig signInConfig = ConfigManager.instance.SignInConfig;
                 // The day is marked claimed before the item is re-initialised, so Init already
@@ -164,14 +162,12 @@ public class SignInDlg : BaseDlg
     {
         Dictionary<string, string> eventValue = new Dictionary<string, string>();
         eventValue.Add("adUnit", "signInAD");
-        Dictionary<string, string> eventValueResult = eventValue;
         if (success)
         {
-            eventValueResult.Add("adComplete", "complete");
+            eventValue.Add("adComplete", "complete");
             Dictionary<string, string> eventValue2 = new Dictionary<string, string>();
             eventValue2.Add("signInDay", (AppData.instance.yesDay + 1).ToString());
-            Dictionary<string, string> eventValueResult2 = eventValue2;
-            SDKControl.Instance.DoStatisticsEvent("5", "signIn", JsonMapper.ToJson(eventValueResult2));
+            SDKControl.Instance.DoStatisticsEvent("5", "signIn", JsonMapper.ToJson(eventValue2));
 
             SignInConfig signInConfig = ConfigManager.instance.SignInConfig;
             AppData.instance.dayHaveOk[AppData.instance.yesDay] = true;
@@ -184,8 +180,8 @@ public class SignInDlg : BaseDlg
         }
         else
         {
-            eventValueResult.Add("adComplete", "incomplete");
+            eventValue.Add("adComplete", "incomplete");
         }
-        SDKControl.Instance.DoStatisticsEvent("5", "adWatch", JsonMapper.ToJson(eventValueResult));
+        SDKControl.Instance.DoStatisticsEvent("5", "adWatch", JsonMapper.ToJson(eventValue));
     }
 }
