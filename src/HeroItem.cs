@@ -109,8 +109,7 @@ public class HeroItem : MonoBehaviour
     }
     public void Init()
     {
-        SkinConfig s = MonoSingleton<ConfigManager>.instance.SkinConfig;
-        heroInfo = s.GetInfo(index);
+        heroInfo = MonoSingleton<ConfigManager>.instance.SkinConfig.GetInfo(index);
         for (int i = 0; i < objType.Count; i++)
         {
             // type is 1-based: type 1 shows objType[0]. A type outside 1..Count shows none of

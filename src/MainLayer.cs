@@ -338,8 +338,7 @@ public class MainLayer : BaseLayer
     public void OnBtnListener(Button btn)
     {
         MonoSingleton<SoundManager>.instance.Play(Enums.SoundId.UIBtn, false);
-        string name = btn.name;
-        switch (name)
+        switch (btn.name)
         {
             #region 场景选择及设置
 

@@ -37,8 +37,7 @@ public class TopMoney : MonoBehaviour
         Singleton<DynamicData>.Instance.inGame = true;
         // Shifts the Top panel's upper edge down by the screen area above the safe area, so it
         // avoids notches. It requires a child named Top that is a RectTransform.
-        Transform top = transform.Find("Top");
-        RectTransform rt = (RectTransform)top;
+        RectTransform rt = (RectTransform)transform.Find("Top");
         rt.offsetMax = new Vector2(0, -(Screen.height - Screen.safeArea.yMax));
     }
 
