@@ -1155,7 +1155,7 @@ public class MainLayer : BaseLayer
     /// A stat of 4 or less is drawn as that many icons in panel 0. Example: hp 3 turns on the first
     /// three icons. A larger value switches to panel 1, the "xN" text.
     /// </summary>
-    public void RefreshAtkHp(int _heroId, int _weapeonId)
+    public void RefreshAtkHp(int _heroId, int _weaponId)
     {
         SkinConfig _skin = MonoSingleton<ConfigManager>.instance.SkinConfig;
         WeaponConfig _weapon = MonoSingleton<ConfigManager>.instance.weaponConfig;
@@ -1205,12 +1205,12 @@ public class MainLayer : BaseLayer
 
 
         #region 小于四（+1这里）
-        if (_weapon.GetInfo(_weapeonId).atk <= 4)
+        if (_weapon.GetInfo(_weaponId).atk <= 4)
         {
             showAtkHpFour = 0;
             for (int i = 0; i < atkInfo.atkHpFourList.Count; i++)
             {
-                if (i <= _weapon.GetInfo(_weapeonId).atk - 1)
+                if (i <= _weapon.GetInfo(_weaponId).atk - 1)
                 {
                     atkInfo.atkHpFourList[i].SetActive(true);
                 }
@@ -1225,7 +1225,7 @@ public class MainLayer : BaseLayer
             showAtkHpFour = 1;
         }
 
-        atkInfo.atkHpMoreText.text = "x" + _weapon.GetInfo(_weapeonId).atk;
+        atkInfo.atkHpMoreText.text = "x" + _weapon.GetInfo(_weaponId).atk;
 
         #endregion
 
@@ -1250,7 +1250,7 @@ public class MainLayer : BaseLayer
         // The hero and weapon ids index the sprite lists directly, so they must be within those
         // lists' ranges.
         heroIcon.sprite = MonoSingleton<UIManager>.instance.heroList[_heroId];
-        weaponIcon.sprite = MonoSingleton<UIManager>.instance.weaponIcon[_weapeonId];
+        weaponIcon.sprite = MonoSingleton<UIManager>.instance.weaponIcon[_weaponId];
 
     }
     public void AtkHpNum()

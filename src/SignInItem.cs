@@ -189,7 +189,7 @@ public class SignInItem : MonoBehaviour
     /// coins through the host and closes after a delay; types 1 to 3 play the CenterOut clip first
     /// and unlock the prize once it ends. Other type values do nothing apart from hiding the stars.
     /// </summary>
-    public void Reward(bool _dounle=false)
+    public void Reward(bool _double=false)
     {
         //隐藏发光
         starsObj.gameObject.SetActive(false);
@@ -197,7 +197,7 @@ public class SignInItem : MonoBehaviour
         if (type == 0)
         {
             //条件判断：是ture就+
-            if (_dounle)
+            if (_double)
             {
                 //2倍的钱
                 num += num;
