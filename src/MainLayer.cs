@@ -97,7 +97,7 @@ public class MainLayer : BaseLayer
 
 
 
-    string str = "";
+    string tipText = "";
 
     #endregion
 
@@ -1140,13 +1140,13 @@ public class MainLayer : BaseLayer
 
         if (AppData.instance.languageType == Enums.LanguageType.Chinese)
         {
-            str = "游戏币不足!";
+            tipText = "游戏币不足!";
         }
         else
         {
-            str = "currency shortage!";
+            tipText = "currency shortage!";
         }
-        MonoSingleton<UIManager>.instance.ShowDlg<TipDlg>(new Dictionary<string, object>() { { "_text", str } });
+        MonoSingleton<UIManager>.instance.ShowDlg<TipDlg>(new Dictionary<string, object>() { { "_text", tipText } });
     }
 
     #region 战力计算数值

@@ -38,7 +38,7 @@ public class RewardPlayer : MonoBehaviour
 		if (this.rotateObj.gameObject.activeInHierarchy)
 		{
 			// Spins around Y at 50 degrees per second, only while the node is visible.
-			this.rotateObj.Rotate(this.rotateSpeed * this.ve * Time.deltaTime);
+			this.rotateObj.Rotate(this.rotateSpeed * this.rotateAxis * Time.deltaTime);
 		}
 	}
 
@@ -153,7 +153,7 @@ public class RewardPlayer : MonoBehaviour
 	[Header("旋转速度")]
 	private float rotateSpeed = 50f;
 
-	private Vector3 ve = new Vector3(0f, 1f, 0f);
+	private Vector3 rotateAxis = new Vector3(0f, 1f, 0f);
 
 	private string playerAnimName = "";
 }
