@@ -97,7 +97,7 @@ public class MainLayer : BaseLayer
 
 
 
-    string str = "";
+    string tipText = "";
 
     #endregion
 
@@ -240,7 +240,7 @@ public class MainLayer : BaseLayer
             UIPool.instance.RestoreAll();
         }
         // A trial that has already been used is cleared when the player comes back to the menu.
-        if ((int)AppData.instance.tryType != (int)Enums.TryType.No && AppData.instance.useTryBool == true)
+        if (AppData.instance.tryType != Enums.TryType.No && AppData.instance.useTryBool == true)
         {
             AppData.instance.tryType = Enums.TryType.No;
         }
@@ -338,8 +338,7 @@ public class MainLayer : BaseLayer
     public void OnBtnListener(Button btn)
     {
         MonoSingleton<SoundManager>.instance.Play(Enums.SoundId.UIBtn, false);
-        string name = btn.name;
-        switch (name)
+        switch (btn.name)
         {
             #region 场景选择及设置
 
@@ -995,7 +994,7 @@ public class MainLayer : BaseLayer
             }
             // Type 0 is the upgrade panel. It scales in from zero, and the info block moves to y
             // 150. Any other type moves it to y 240.
-            if ((int)_index == 0)
+            if (_index == Enums.MainBtnType.up)
             {
                 upContainer.localScale = Vector3.zero;
                 upContainer.DOKill();
@@ -1141,13 +1140,13 @@ public class MainLayer : BaseLayer
 
         if (AppData.instance.languageType == Enums.LanguageType.Chinese)
         {
-            str = "游戏币不足!";
+            tipText = "游戏币不足!";
         }
         else
         {
-            str = "currency shortage!";
+            tipText = "currency shortage!";
         }
-        MonoSingleton<UIManager>.instance.ShowDlg<TipDlg>(new Dictionary<string, object>() { { "_text", str } });
+        MonoSingleton<UIManager>.instance.ShowDlg<TipDlg>(new Dictionary<string, object>() { { "_text", tipText } });
     }
 
     #region 战力计算数值
@@ -1156,7 +1155,7 @@ public class MainLayer : BaseLayer
     /// A stat of 4 or less is drawn as that many icons in panel 0. Example: hp 3 turns on the first
     /// three icons. A larger value switches to panel 1, the "xN" text.
     /// </summary>
-    public void RefreshAtkHp(int _heroId, int _weapeonId)
+    public void RefreshAtkHp(int _heroId, int _weaponId)
     {
         SkinConfig _skin = MonoSingleton<ConfigManager>.instance.SkinConfig;
         WeaponConfig _weapon = MonoSingleton<ConfigManager>.instance.weaponConfig;
@@ -1206,12 +1205,12 @@ public class MainLayer : BaseLayer
 
 
         #region 小于四（+1这里）
-        if (_weapon.GetInfo(_weapeonId).atk <= 4)
+        if (_weapon.GetInfo(_weaponId).atk <= 4)
         {
             showAtkHpFour = 0;
             for (int i = 0; i < atkInfo.atkHpFourList.Count; i++)
             {
-                if (i <= _weapon.GetInfo(_weapeonId).atk - 1)
+                if (i <= _weapon.GetInfo(_weaponId).atk - 1)
                 {
                     atkInfo.atkHpFourList[i].SetActive(true);
                 }
@@ -1226,7 +1225,7 @@ public class MainLayer : BaseLayer
             showAtkHpFour = 1;
         }
 
-        atkInfo.atkHpMoreText.text = "x" + _weapon.GetInfo(_weapeonId).atk;
+        atkInfo.atkHpMoreText.text = "x" + _weapon.GetInfo(_weaponId).atk;
 
         #endregion
 
@@ -1251,7 +1250,7 @@ public class MainLayer : BaseLayer
         // The hero and weapon ids index the sprite lists directly, so they must be within those
         // lists' ranges.
         heroIcon.sprite = MonoSingleton<UIManager>.instance.heroList[_heroId];
-        weaponIcon.sprite = MonoSingleton<UIManager>.instance.weaponIcon[_weapeonId];
+        weaponIcon.sprite = MonoSingleton<UIManager>.instance.weaponIcon[_weaponId];
 
     }
     public void AtkHpNum()
