@@ -142,11 +142,9 @@ private void ShowOffLineDlg()
 {
 // For example, basic 100, add 0.1 and level 3 give 100 × 1.3 = 130 coins.
 int moneyNum = (int)((float)DatasInfo.instance.basicOffLine * (1f + DatasInfo.instance.addOffLineNum * (float)AppData.instance.offLineLv));
-bool flag = RunDlg.instance != null;
-if (flag)
+if (RunDlg.instance != null)
 {
-bool activeInHierarchy = RunDlg.instance.gameObject.activeInHierarchy;
-if (activeInHierarchy)
+if (RunDlg.instance.gameObject.activeInHierarchy)
 {
 // While RunDlg is active, nothing is shown and switchTime is kept, so time keeps adding up.
 return;
@@ -158,8 +156,7 @@ ZenroTroSDK.instance.QueryOfflineReward(moneyNum, delegate(Datas.GameReward r)
 {
 if (r != null)
 {
-bool flag2 = r.rewardDtoList == null;
-if (flag2)
+if (r.rewardDtoList == null)
 {
 // When the reply has no reward list, the locally computed coin amount is used instead.
 r.rewardDtoList = new List<Datas.GameReward.RewardInfo>
@@ -182,8 +179,7 @@ ZenroTroSDK.instance.QueryOfflineReward(moneyNum, delegate(Datas.GameReward r)
 {
 if (r != null)
 {
-bool flag2 = r.rewardDtoList == null;
-if (flag2)
+if (r.rewardDtoList == null)
 {
 r.rewardDtoList = new List<Datas.GameReward.RewardInfo>
 {
