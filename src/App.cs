@@ -49,8 +49,8 @@ private void Start()
 Application.targetFrameRate = 60;
 Input.multiTouchEnabled = false;
 this.longLongScreen = false;
-this._width = (float)Screen.width;
-this._height = (float)Screen.height;
+this._width = Screen.width;
+this._height = Screen.height;
 // For example, 1080x1920 gives 0.5625, which is not long, so bg moves up 75. 1080x2340 gives about
 // 0.46, which is extra long. Ratios in between keep the inspector value of longScreen.
 this.d = this._width / this._height;
@@ -128,7 +128,7 @@ this.oldTime = DateTime.Parse(AppData.instance.beginSwitchTime);
 }
 this.timeSpan = this.nowTime - this.oldTime;
 // Whole seconds away; 1 day 2 h 3 min 4 s gives 93784.
-ulong num = (ulong)((long)(this.timeSpan.Days * 24 * 3600 + this.timeSpan.Hours * 3600 + this.timeSpan.Minutes * 60 + this.timeSpan.Seconds));
+ulong num = (ulong)(this.timeSpan.Days * 24 * 3600 + this.timeSpan.Hours * 3600 + this.timeSpan.Minutes * 60 + this.timeSpan.Seconds);
 // Away time accumulates across sessions until it reaches the reward threshold.
 AppData.instance.switchTime += num;
 if (AppData.instance.switchTime >= DatasInfo.instance.offLineTimeReward)
@@ -141,7 +141,7 @@ yield break;
 private void ShowOffLineDlg()
 {
 // For example, basic 100, add 0.1 and level 3 give 100 × 1.3 = 130 coins.
-int moneyNum = (int)((float)DatasInfo.instance.basicOffLine * (1f + DatasInfo.instance.addOffLineNum * (float)AppData.instance.offLineLv));
+int moneyNum = (int)(DatasInfo.instance.basicOffLine * (1f + DatasInfo.instance.addOffLineNum * AppData.instance.offLineLv));
 if (RunDlg.instance != null)
 {
 if (RunDlg.instance.gameObject.activeInHierarchy)

@@ -36,7 +36,7 @@ float realtimeSinceStartup = Time.realtimeSinceStartup;
 // 0.5 s gives 60.
 if (realtimeSinceStartup > lastInterval + updateInterval)
 {
-fps = (float)((double)frames / (realtimeSinceStartup - lastInterval));
+fps = (float)(frames / (realtimeSinceStartup - lastInterval));
 frames = 0;
 lastInterval = realtimeSinceStartup;
 }
