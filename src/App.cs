@@ -16,7 +16,7 @@ public float _width;
 
 public float _height;
 
-private float d;
+private float aspectRatio;
 
 [Header("设备是否是长屏")]
 public bool longScreen = true;
@@ -53,13 +53,13 @@ this._width = Screen.width;
 this._height = Screen.height;
 // For example, 1080x1920 gives 0.5625, which is not long, so bg moves up 75. 1080x2340 gives about
 // 0.46, which is extra long. Ratios in between keep the inspector value of longScreen.
-this.d = this._width / this._height;
-if (this.d >= 0.562f)
+this.aspectRatio = this._width / this._height;
+if (this.aspectRatio >= 0.562f)
 {
 this.longScreen = false;
 this.bg.transform.localPosition = new Vector3(0f, 75f, 0f);
 }
-else if (this.d < 0.47)
+else if (this.aspectRatio < 0.47)
 {
 this.longLongScreen = true;
 }
@@ -128,9 +128,9 @@ this.oldTime = DateTime.Parse(AppData.instance.beginSwitchTime);
 }
 this.timeSpan = this.nowTime - this.oldTime;
 // Whole seconds away; 1 day 2 h 3 min 4 s gives 93784.
-ulong num = (ulong)(this.timeSpan.Days * 24 * 3600 + this.timeSpan.Hours * 3600 + this.timeSpan.Minutes * 60 + this.timeSpan.Seconds);
+ulong awaySeconds = (ulong)(this.timeSpan.Days * 24 * 3600 + this.timeSpan.Hours * 3600 + this.timeSpan.Minutes * 60 + this.timeSpan.Seconds);
 // Away time accumulates across sessions until it reaches the reward threshold.
-AppData.instance.switchTime += num;
+AppData.instance.switchTime += awaySeconds;
 if (AppData.instance.switchTime >= DatasInfo.instance.offLineTimeReward)
 {
 this.ShowOffLineDlg();
