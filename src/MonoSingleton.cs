@@ -17,15 +17,15 @@ public virtual void Awake()
 MonoSingleton<T>.instance = (this as T);
 if (!this._isDestory)
 {
-Transform transform = base.gameObject.transform.parent;
-GameObject gameObject = base.gameObject;
-while (transform != null)
+Transform parent = base.gameObject.transform.parent;
+GameObject root = base.gameObject;
+while (parent != null)
 {
-gameObject = transform.gameObject;
-transform = transform.parent;
+root = parent.gameObject;
+parent = parent.parent;
 }
 // DontDestroyOnLoad only acts on root objects, so the loop climbs to the top parent first.
-UnityEngine.Object.DontDestroyOnLoad(gameObject);
+UnityEngine.Object.DontDestroyOnLoad(root);
 }
 }
 }

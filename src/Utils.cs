@@ -12,8 +12,8 @@ public static class Utils
 public static string GetMD5(string str)
 {
 MD5 md = MD5.Create();
-byte[] array = md.ComputeHash(Encoding.UTF8.GetBytes(str));
-return Utils.GetbyteToString(array).ToUpper();
+byte[] hash = md.ComputeHash(Encoding.UTF8.GetBytes(str));
+return Utils.GetbyteToString(hash).ToUpper();
 }
 
 private static string GetbyteToString(byte[] data)
@@ -33,8 +33,8 @@ try
 {
 DateTime dateTime = timeTemp;
 // The count starts at 08:00 on 1970-01-01, so 1970-01-01 08:00:10 gives 10.
-DateTime d = new DateTime(1970, 1, 1, 8, 0, 0);
-TimeSpan timeSpan = new TimeSpan(dateTime.Ticks - d.Ticks);
+DateTime epoch = new DateTime(1970, 1, 1, 8, 0, 0);
+TimeSpan timeSpan = new TimeSpan(dateTime.Ticks - epoch.Ticks);
 result = (ulong)timeSpan.TotalSeconds;
 }
 catch (Exception ex)

@@ -11,27 +11,27 @@ namespace JalveTia.Comp
 
         public static T Get<T>(string name) where T : BaseBehavior
         {
-            BaseBehavior _T = null;
-            m_singletons.TryGetValue(name, out _T);
+            BaseBehavior singleton = null;
+            m_singletons.TryGetValue(name, out singleton);
             // Unity's null check also matches a destroyed object, so a stale entry is replaced by
             // a new one.
-            if (_T == null)
+            if (singleton == null)
             {
-                _T = new GameObject(name).AddComponent<T>();
-                m_singletons[name] = _T;
+                singleton = new GameObject(name).AddComponent<T>();
+                m_singletons[name] = singleton;
             }
             // If the name was first registered with another type, the 'as' cast returns null.
-            return _T as T;
+            return singleton as T;
         }
 
         public static void Destroy(string name)
         {
-            BaseBehavior _T = null;
-            m_singletons.TryGetValue(name, out _T);
-            if (_T != null)
+            BaseBehavior singleton = null;
+            m_singletons.TryGetValue(name, out singleton);
+            if (singleton != null)
             {
                 m_singletons.Remove(name);
-                MonoBehaviour.DestroyImmediate(_T.gameObject);
+                MonoBehaviour.DestroyImmediate(singleton.gameObject);
             }
         }
 
