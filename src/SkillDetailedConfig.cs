@@ -22,27 +22,27 @@ SkillDetailedInfo skillDetailedInfo = new SkillDetailedInfo();
 skillDetailedInfo.id = int.Parse(data[i][0].ToString());
 // Column 1 is dash-separated ints, so "10-20-30" gives [10, 20, 30]. Negative numbers cannot be
 // written, and an empty segment throws.
-string[] array = data[i][1].ToString().Split(new char[]
+string[] percentCells = data[i][1].ToString().Split(new char[]
 {
 '-'
 });
-List<int> list = new List<int>();
-for (int j = 0; j < array.Length; j++)
+List<int> percents = new List<int>();
+for (int j = 0; j < percentCells.Length; j++)
 {
-list.Add(int.Parse(array[j].ToString()));
+percents.Add(int.Parse(percentCells[j].ToString()));
 }
-skillDetailedInfo.percentList = list;
+skillDetailedInfo.percentList = percents;
 // Column 2 is dash-separated floats. Its length is not checked against percentList.
-string[] array2 = data[i][2].ToString().Split(new char[]
+string[] valueCells = data[i][2].ToString().Split(new char[]
 {
 '-'
 });
-List<float> list2 = new List<float>();
-for (int k = 0; k < array2.Length; k++)
+List<float> values = new List<float>();
+for (int k = 0; k < valueCells.Length; k++)
 {
-list2.Add(float.Parse(array2[k].ToString()));
+values.Add(float.Parse(valueCells[k].ToString()));
 }
-skillDetailedInfo.skillList = list2;
+skillDetailedInfo.skillList = values;
 this.infos.Add(skillDetailedInfo);
 }
 }
