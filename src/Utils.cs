@@ -31,10 +31,9 @@ public static ulong GetDateTime(DateTime timeTemp)
 ulong result = 0UL;
 try
 {
-DateTime dateTime = timeTemp;
 // The count starts at 08:00 on 1970-01-01, so 1970-01-01 08:00:10 gives 10.
 DateTime epoch = new DateTime(1970, 1, 1, 8, 0, 0);
-TimeSpan timeSpan = new TimeSpan(dateTime.Ticks - epoch.Ticks);
+TimeSpan timeSpan = new TimeSpan(timeTemp.Ticks - epoch.Ticks);
 result = (ulong)timeSpan.TotalSeconds;
 }
 catch (Exception ex)
