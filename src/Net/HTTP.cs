@@ -50,12 +50,12 @@ namespace Net
                 {
                     if (request.responseCode == 200 && callback != null)
                     {
-                        JsonData utfBytesResult = LitJson.JsonMapper.ToObject(request.downloadHandler.text);
-                        if (utfBytesResult.Keys.Contains("msgs"))
+                        JsonData reply = LitJson.JsonMapper.ToObject(request.downloadHandler.text);
+                        if (reply.Keys.Contains("msgs"))
                         {
                             // Only the "msgs" object is mapped into T, and other top-level keys
                             // are ignored.
-                            T result = LitJson.JsonMapper.ToObject<T>(utfBytesResult["msgs"].ToJson());
+                            T result = LitJson.JsonMapper.ToObject<T>(reply["msgs"].ToJson());
                             callback(result);
                         }
                     }
